@@ -1,0 +1,311 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+
+namespace E
+{
+    /// <summary>
+    /// Message list that recycles at most 15 row objects while scrolling, moving rows from one end
+    /// to the other instead of creating one per message.
+    /// </summary>
+    [UICtrlBase]
+    public class UICtrlMyMessagePanel : UICtrlViewRelateBase<UIViewMyMessagePanel>
+    {
+        public List<IMessageInfo> itemlist = new List<IMessageInfo>();
+        private UIItemPool<UICtrlMyMessageList> _myMessagePool = new UIItemPool<UICtrlMyMessageList>();
+        
+        private bool upState = false;
+        private bool downState = false;
+        /// <summary>
+        /// Position where the next row below the last placed one goes; rows stack downward from
+        /// zero by each row's Height.
+        /// </summary>
+        Vector3  pos = Vector3.zero;
+
+        public override void Awake()
+        {
+            base.Awake();
+            AddListener("UpdateMyMessageItem", UpdateMyMessageItem);
+        }
+        
+        public override bool Init()
+        {
+            if(!base.Init())
+                return false;
+            _uiTrans.parent = MessageManager.Instance.UITrans;
+            _cachedView.uictrl = this;
+            return true;
+        }
+        
+        public override bool Open(object value, bool ignoreAnim)
+        {
+            if(!base.Open(value, ignoreAnim))
+                return false;
+            AppManager.Instance.MessageData.SendGetMyMessageList();
+            return true;
+        }
+        
+        public override bool Close(bool ignoreAnim)
+        {
+            if(!base.Close(ignoreAnim))
+                return false;
+            // Closing clears row data and resets the scroll, so the next open starts at the top.
+            RefurbishPos();
+            return true;
+        }
+        
+        public override void Update()
+        {
+            base.Update();
+            if(!_uiPanel || !_isOpen)
+                return;
+            OnMoveUpdate();
+        }
+        
+        private void UpdateMyMessageItem()
+        {
+            if(!_isInit || !_isOpen)
+                return;
+            // Hides the pull indicator once a page has arrived.
+            _cachedView.ScrollView.DragToRefresh.gameObject.SetActive(false);
+            itemlist = AppManager.Instance.MessageData.MyMessageList;
+            int _index = 0;
+            _myMessagePool.SetActive(false);
+            // Rebinding resumes from the message shown in the first pooled row so scrolling
+            // position survives a reload.
+            if(_myMessagePool.Count > 0 && _myMessagePool.GetItem(0).Data != null)
+            {
+                foreach(IMessageInfo _alogTradeDetail in itemlist)
+                {
+                    if(_alogTradeDetail.mid == _myMessagePool.GetItem(0).Data.mid)
+                    {
+                        _index = itemlist.IndexOf(_alogTradeDetail);
+                        break;
+                    }
+                }
+            }
+            if(AppManager.Instance.ManageData.IsInSetUp)
+            {
+                _index = 0;
+                pos = Vector3.zero;
+            }
+            // Fills at most 15 rows; rows beyond the pool size are created and added to the pool.
+            for(int i = 0;_index < itemlist.Count && i < 15;i ++,_index ++ )
+            {
+                if(i < _myMessagePool.Count)
+                {
+                    // On a fresh layout rows are rebound from index 0 and repositioned from the
+                    // top.
+                    if(AppManager.Instance.ManageData.IsInSetUp)
+                    {
+                        UICtrlMyMessageList _messageList = _myMessagePool.GetItem(i);
+                        _messageList.Data = itemlist[i];
+                        _messageList.UITrans.localPosition = pos;
+                        pos += Vector3.down * _messageList.Height;
+                    }
+                    else
+                    {
+                        UICtrlMyMessageList _messageList = _myMessagePool.GetItem(i);
+                        bool _flag = _messageList.Data == null;
+                        _messageList.Data = itemlist[_index];
+                        // Only rows that were blank get a new position; rows already showing data
+                        // keep theirs.
+                        if(_flag)
+                        {
+                            _messageList.UITrans.localPosition = pos;
+                            pos += Vector3.down * _messageList.Height;
+                        }
+                        _messageList.Visible = true;
+                    }
+                }
+                else
+                {
+                    UICtrlMyMessageList _messageList = new UICtrlMyMessageList();
+                    _messageList.Init(_cachedView.ItemRoot, pos);
+                    IMessageInfo _softListInfo = itemlist[_index];
+                    _messageList.Data = _softListInfo;
+                    pos += Vector3.down * _messageList.Height;
+                    _myMessagePool.Add(_messageList);
+                }
+            }
+            UpdateHasMore();
+            // The fresh-layout flag is consumed here, so only one rebuild starts from the top.
+            if(AppManager.Instance.ManageData.IsInSetUp)
+                AppManager.Instance.ManageData.IsInSetUp = false;
+        }
+        
+        /// <summary>
+        /// Recycles rows by scroll position: the top row more than 1000 units above the view moves
+        /// to the bottom, and the second row more than 500 below moves back to the top.
+        /// </summary>
+        public void OnMoveUpdate()
+        {
+            // With fewer than two rows there is nothing to recycle, and the second row is read
+            // below.
+            if(_myMessagePool.Count < 2)
+                return;
+            float _posY = _cachedView.ScrollView.transform.localPosition.y + _myMessagePool.GetItem(0).UITrans.localPosition.y;
+            if(_posY > 1000)
+            {
+                MoveDown();
+            }
+            _posY = _cachedView.ScrollView.transform.localPosition.y + _myMessagePool.GetItem(1).UITrans.localPosition.y + 500;
+            if(_posY < 0)
+            {
+                if(AppManager.Instance.ManageData.IsInSetUp)
+                    return;
+                MoveUp();
+            }
+        }
+        
+        private void MoveUp()
+        {
+            if(upState)
+            {
+                return;
+            }
+            // Nothing to recycle upward when the list is empty or the top row is blank.
+            if(itemlist.Count == 0)
+            {
+                return;
+            }
+            if(_myMessagePool.GetItem(0).Data == null)
+            {
+                return;
+            }
+            UICtrlMyMessageList _bottomTradeItem = _myMessagePool.GetItem(_myMessagePool.Count - 1);  
+            UICtrlMyMessageList _topTradeItem = _myMessagePool.GetItem(0);  
+            // Stops when the top row already shows the first message.
+            if(itemlist.IndexOf(_topTradeItem.Data) == 0)
+            {
+                upState = false;
+                return;
+            }
+            // The bottom row becomes the top row, placed one row height above the old top and
+            // bound to the preceding message.
+            _myMessagePool.Remove(_bottomTradeItem);
+            _myMessagePool.Insert(0,_bottomTradeItem);
+            pos += Vector3.up *(float)_bottomTradeItem.Height;
+            _bottomTradeItem.Data = itemlist[itemlist.IndexOf(_topTradeItem.Data) - 1];
+            _bottomTradeItem.UITrans.localPosition = new Vector3(0, _topTradeItem.UITrans.localPosition.y + _bottomTradeItem.Height);
+            // Marks the scroll bounds for recalculation after rows moved.
+            _cachedView.ScrollView.mCalculatedBounds = false;
+            upState = false;
+        }
+        
+        private void MoveDown()
+        {
+            if(downState)
+            {
+                return;
+            }
+            if(itemlist.Count == 0)
+            {
+                return;
+            }
+            // Guards against a second MoveDown while one is in progress; the end-of-list path
+            // without more pages leaves it set until UpdateMoveDown or RefurbishPos clears it.
+            downState = true;
+            UICtrlMyMessageList _topTradeItem = _myMessagePool.GetItem(0);  
+            UICtrlMyMessageList _bottomTradeItem = _myMessagePool.GetItem(_myMessagePool.Count - 1);
+            _bottomTradeItem.Data = (_myMessagePool.GetItem(_myMessagePool.Count - 1).Data);
+            // At the last message, or on a blank bottom row, a blank row is appended only when
+            // more pages exist.
+            if(itemlist.IndexOf(_bottomTradeItem.Data) == itemlist.Count - 1 || _bottomTradeItem.Data == null)
+            {
+                if(AppManager.Instance.ManageData.MyOtherUserMore)
+                {
+                    _myMessagePool.Remove(_topTradeItem);
+                    _myMessagePool.Add(_topTradeItem);
+                    _topTradeItem.Data = null;
+                    _topTradeItem.UITrans.localPosition = pos;
+                    _cachedView.ScrollView.mCalculatedBounds = false;
+                    downState = false;
+                }
+                return;
+            }
+            // The top row moves below the bottom row and shows the following message.
+            _myMessagePool.Remove(_topTradeItem);
+            _myMessagePool.Add(_topTradeItem);
+            _topTradeItem.Data = itemlist[itemlist.IndexOf(_bottomTradeItem.Data) + 1];
+            _topTradeItem.UITrans.localPosition = pos;
+            pos += Vector3.down * _topTradeItem.Height;
+            _cachedView.ScrollView.mCalculatedBounds = false;
+            downState = false;
+        }
+        
+        public void UpdateMoveDown()
+        {
+            if(!_isInit || !_isOpen)
+                return;
+            downState = false;
+        }
+        
+        public void RefurbishPos()
+        {
+            // Both recycle directions are blocked while rows are cleared.
+            upState = true;
+            downState = true;
+            pos = Vector3.zero;
+            _cachedView.ScrollView.ResetPosition();
+            for(int i = 0; i < _myMessagePool.Count; ++ i)
+            {
+                UICtrlMyMessageList _messageList = _myMessagePool.GetItem(i);
+                _messageList.Data = null;
+            }
+            upState = false;
+            downState = false;
+        }
+        
+        /// <summary>
+        /// When no more pages exist, drag-to-load is turned off and the indicator shows the end
+        /// state.
+        /// </summary>
+        private void UpdateHasMore()
+        {
+            if(AppManager.Instance.MessageData.MyMessageMore)
+            {
+                _cachedView.ScrollView.CanDragToGetMore = true;
+            }
+            else
+            {
+                _cachedView.ScrollView.CanDragToGetMore = false;
+                _cachedView.ScrollView.DragToRefresh.NoMoreToGet();
+            }
+        }
+        
+        public void OnMoreHandler()
+        {
+            AppManager.Instance.MessageData.SendGetMyMessageList();
+            _cachedView.ScrollView.DragToRefresh.DragToGetMore();
+        }
+        
+        public void DragRefresh()
+        {
+            AppManager.Instance.ManageData.SendGetMyOtherUser(StopLoad);
+            _cachedView.ScrollView.DragToRefresh.DragToRefresh("我的消息");
+        }  
+        
+        public void StopLoad()
+        {
+            _cachedView.ScrollView.CallBackAfterRecvRefreshData();
+        }
+        
+        public void StopGetMoreLoad()
+        {
+            _cachedView.ScrollView.CallBackAfterRecvGetMoreData();
+            UpdateHasMore();
+        }
+
+        public override void AndroidReturnEvent()
+        {
+            SwipeLeftEvent();
+        }
+        
+        public override void SwipeLeftEvent()
+        {
+            if(!_isOpen)
+                return;
+        }
+    }
+}

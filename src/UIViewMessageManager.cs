@@ -1,0 +1,10 @@
+using UnityEngine;
+
+
+/// <summary>
+/// View holder for the message tab host.
+/// </summary>
+public class UIViewMessageManager : UIViewBase
+{
+
+}
