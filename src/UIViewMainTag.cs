@@ -42,4 +42,15 @@ public class UIViewMainTag : UIViewBase
 	{
 		uictrl.OnInformationClickHandler();
 	}
+
+	/// <summary>
+	/// The swipe recognizer sends its swipes here while the tab bar is open.
+	/// </summary>
+	public void OnSwipe(SwipeGesture gesture)
+	{
+		if (gesture.Direction == SwipeDirection.Left)
+			E.InputManager.Instance.SwipeLeftEvent();
+		else if (gesture.Direction == SwipeDirection.Right)
+			E.InputManager.Instance.SwipeRightEvent();
+	}
 }

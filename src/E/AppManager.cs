@@ -108,6 +108,7 @@ namespace E
         {
             ApplicationChrome.statusBarState = ApplicationChrome.States.TranslucentOverContent;
             ApplicationChrome.navigationBarState = ApplicationChrome.States.Hidden;
+            GUIFrontUIManager.Instance.OpenUI<UICtrlLogin>(null, false);
         }
 
 

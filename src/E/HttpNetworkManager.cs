@@ -379,8 +379,12 @@ namespace E
         /// <summary>
         /// 获取消息
         /// </summary>
-        public void SendGetMyMessageList(int id)
+        public void SendGetMyMessageList(int id, Action action = null)
         {
+            PK_CS_GetMyMessageList send = new PK_CS_GetMyMessageList();
+            send.id = id;
+            send.MsgBackAction = action;
+            SendHttpRequest(send);
         }
 
 
@@ -402,12 +406,23 @@ namespace E
             send.startTime = startTime;
             send.endTime = endTime;
             send.userGrade = userGrade;
+            send.showType = showType;
             send.id = id;
             send.num = num;
 
             SendHttpRequest(send);
         }
 
+
+        /// <summary>
+        /// 意见反馈
+        /// </summary>
+        public void SendProposal(string content)
+        {
+            PK_CS_Proposal send = new PK_CS_Proposal();
+            send.content = content;
+            SendHttpRequest(send);
+        }
 
         public void SendGetCommissionDetails()
         {

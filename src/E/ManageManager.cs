@@ -1,6 +1,4 @@
 using UnityEngine;
-using CLRSharp;
-using LuaInterface;
 
 namespace E
 {

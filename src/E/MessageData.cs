@@ -18,11 +18,11 @@ namespace E
         /// Requests the page after the last held message by passing its mid; an empty list passes
         /// 0, which asks for the first page.
         /// </summary>
-        public void SendGetMyMessageList()
+        public void SendGetMyMessageList(System.Action action = null)
         {
             List<IMessageInfo> list = _myMessagelist;
             int mid = list.Count > 0 ? list[list.Count - 1].mid : 0;
-            HttpNetworkManager.Instance.SendGetMyMessageList(mid);
+            HttpNetworkManager.Instance.SendGetMyMessageList(mid, action);
         }
         //我收到的消息
         public void UpdateMyMessage(PK_SC_GetMyMessageList msg)
@@ -62,7 +62,7 @@ namespace E
             }
             // The more flag follows only the latest non-empty page.
             this._myMessageMore = msg.hasmore;
-            Messenger.Broadcast("UpdateMyOtherUserItem");
+            Messenger.Broadcast("UpdateMyMessageItem");
         }
 
         public override void Clear()

@@ -35,6 +35,10 @@ namespace E
             // The label is cleared on close, so a closed tip holds no text.
             _cachedView.TipsLabel.text = string.Empty;
             GUIFrontUIManager.Instance.CloseUI(this, false);
+            // A web page hidden for this tip is shown again, or closed, now.
+            UICtrlUniWebView web = GUIManager.Instance.GetUI<UICtrlUniWebView>();
+            if (web != null)
+                web.WebShow();
         }
     }
 }

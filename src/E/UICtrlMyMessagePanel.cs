@@ -34,6 +34,8 @@ namespace E
                 return false;
             _uiTrans.parent = MessageManager.Instance.UITrans;
             _cachedView.uictrl = this;
+            _cachedView.ScrollView.RefreshAction = DragRefresh;
+            _cachedView.ScrollView.GetMoreAction = OnMoreHandler;
             return true;
         }
         
@@ -84,7 +86,7 @@ namespace E
                     }
                 }
             }
-            if(AppManager.Instance.ManageData.IsInSetUp)
+            if(AppManager.Instance.MessageData.IsInSetUp)
             {
                 _index = 0;
                 pos = Vector3.zero;
@@ -96,7 +98,7 @@ namespace E
                 {
                     // On a fresh layout rows are rebound from index 0 and repositioned from the
                     // top.
-                    if(AppManager.Instance.ManageData.IsInSetUp)
+                    if(AppManager.Instance.MessageData.IsInSetUp)
                     {
                         UICtrlMyMessageList _messageList = _myMessagePool.GetItem(i);
                         _messageList.Data = itemlist[i];
@@ -130,8 +132,8 @@ namespace E
             }
             UpdateHasMore();
             // The fresh-layout flag is consumed here, so only one rebuild starts from the top.
-            if(AppManager.Instance.ManageData.IsInSetUp)
-                AppManager.Instance.ManageData.IsInSetUp = false;
+            if(AppManager.Instance.MessageData.IsInSetUp)
+                AppManager.Instance.MessageData.IsInSetUp = false;
         }
         
         /// <summary>
@@ -152,7 +154,7 @@ namespace E
             _posY = _cachedView.ScrollView.transform.localPosition.y + _myMessagePool.GetItem(1).UITrans.localPosition.y + 500;
             if(_posY < 0)
             {
-                if(AppManager.Instance.ManageData.IsInSetUp)
+                if(AppManager.Instance.MessageData.IsInSetUp)
                     return;
                 MoveUp();
             }
@@ -213,7 +215,7 @@ namespace E
             // more pages exist.
             if(itemlist.IndexOf(_bottomTradeItem.Data) == itemlist.Count - 1 || _bottomTradeItem.Data == null)
             {
-                if(AppManager.Instance.ManageData.MyOtherUserMore)
+                if(AppManager.Instance.MessageData.MyMessageMore)
                 {
                     _myMessagePool.Remove(_topTradeItem);
                     _myMessagePool.Add(_topTradeItem);
@@ -276,13 +278,14 @@ namespace E
         
         public void OnMoreHandler()
         {
-            AppManager.Instance.MessageData.SendGetMyMessageList();
+            AppManager.Instance.MessageData.SendGetMyMessageList(StopGetMoreLoad);
             _cachedView.ScrollView.DragToRefresh.DragToGetMore();
         }
         
         public void DragRefresh()
         {
-            AppManager.Instance.ManageData.SendGetMyOtherUser(StopLoad);
+            // Asks for the first page again; its reply replaces the list.
+            HttpNetworkManager.Instance.SendGetMyMessageList(0, StopLoad);
             _cachedView.ScrollView.DragToRefresh.DragToRefresh("我的消息");
         }  
         

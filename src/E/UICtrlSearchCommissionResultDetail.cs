@@ -31,10 +31,6 @@ namespace E
         public override bool Init()
         {
 
-            // Takes the criteria array stored by CopyDetail at Init time. Indices 0–6 follow the
-            // order written there.
-            list = AppManager.Instance.CommissiomData._curSearchCommissionDetail;
-
 
             if (base.Init() == false)
                 return false;
@@ -89,7 +85,9 @@ namespace E
         {
             if (base.Open(value, ignoreAnim) == false)
                 return false;
-
+            // Takes the criteria array stored by CopyDetail for the search that opened it. Indices
+            // 0–6 follow the order written there.
+            list = AppManager.Instance.CommissiomData._curSearchCommissionDetail;
 
             return true;
         }

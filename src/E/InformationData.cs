@@ -1,0 +1,43 @@
+using UnityEngine;
+
+namespace E
+{
+    /// <summary>
+    /// 我的信息数据
+    /// </summary>
+    [System.Serializable]
+    public class InformationData : DataBase
+    {
+        /// <summary>
+        /// 获取我的个人信息
+        /// </summary>
+        public void SendGetUserInformation()
+        {
+            HttpNetworkManager.Instance.SendGetUserInformation();
+        }
+
+        /// <summary>
+        /// The profile goes to the my-information panel through "OnUpdateUserInformation".
+        /// </summary>
+        public void UpdateUserDetails(PK_SC_GetUserDetails msg)
+        {
+            Messenger<IUserInfo>.Broadcast("OnUpdateUserInformation", msg.info);
+        }
+
+        /// <summary>
+        /// 退出登录: closes what the sign-in opened and shows the login screen again. Log out is
+        /// offered on the Information tab only.
+        /// </summary>
+        public void UpdateOutLogin()
+        {
+            GUIManager.Instance.CloseUI<InformationManager>(false);
+            GUIManager.Instance.CloseUI<UICtrlMainTag>(false);
+            GUIFrontUIManager.Instance.OpenUI<UICtrlLogin>(null, false);
+        }
+
+        public override void Clear()
+        {
+
+        }
+    }
+}

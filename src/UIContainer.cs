@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Base of the screen views.
+/// </summary>
+public class UIContainer : MonoBehaviour
+{
+}
