@@ -35,7 +35,7 @@ namespace Player
         /// <summary>
         /// Runs one command; false for quit. Commands: show | type PATH TEXT | click PATH | back |
         /// swipe left|right | drag PATH down|up AMOUNT | page URL | open URL | wait FRAMES | quit.
-        /// A PATH is the end of an object's path, with #N for its N-th match.
+        /// A PATH is the end of an object's path: the frontmost match, or the N-th with #N.
         /// </summary>
         public bool Do(string line)
         {
@@ -114,21 +114,31 @@ namespace Player
             go.SendMessage("OnClick");
         }
 
+        /// <summary>
+        /// The frontmost (last) active object whose path ends with path, or its N-th for path#N.
+        /// </summary>
         public GameObject Find(string path)
         {
-            int n = 1;
+            int n = 0;
             int hash = path.LastIndexOf('#');
             if (hash > 0)
             {
                 n = int.Parse(path.Substring(hash + 1));
                 path = path.Substring(0, hash);
             }
+            GameObject found = null;
             foreach (KeyValuePair<string, GameObject> pair in Objects())
             {
-                if ((pair.Key == path || pair.Key.EndsWith("/" + path)) && --n == 0)
-                    return pair.Value;
+                if ((pair.Key == path || pair.Key.EndsWith("/" + path)) && (n == 0 || --n == 0))
+                {
+                    found = pair.Value;
+                    if (n == 0 && hash > 0)
+                        break;
+                }
             }
-            throw new ArgumentException("no object " + path);
+            if (found == null)
+                throw new ArgumentException("no object " + path);
+            return found;
         }
 
         public UniWebView WebView()
@@ -143,13 +153,13 @@ namespace Player
         }
 
         /// <summary>
-        /// The active objects by path, in the order of the scene.
+        /// The active objects by path (without "UI Root/" and "(Clone)"), in the order of the scene.
         /// </summary>
         public List<KeyValuePair<string, GameObject>> Objects()
         {
             List<KeyValuePair<string, GameObject>> list = new List<KeyValuePair<string, GameObject>>();
             foreach (GameObject root in Engine.Roots)
-                Collect(root.transform, root.name, list);
+                Collect(root.transform, root.name == "UI Root" ? null : root.name, list);
             return list;
         }
 
@@ -157,50 +167,73 @@ namespace Player
         {
             if (!t.gameObject.activeSelf)
                 return;
-            list.Add(new KeyValuePair<string, GameObject>(path, t.gameObject));
+            if (path != null)
+                list.Add(new KeyValuePair<string, GameObject>(path, t.gameObject));
             for (int i = 0; i < t.childCount; i++)
-                Collect(t.GetChild(i), path + "/" + t.GetChild(i).name, list);
+                Collect(t.GetChild(i), (path == null ? string.Empty : path + "/") + t.GetChild(i).name.Replace("(Clone)", string.Empty), list);
         }
 
         /// <summary>
         /// One line an object that shows something: label texts, inputs, sprites, buttons, toggles,
-        /// pictures, scroll and refresh state, the web view.
+        /// pictures, scroll and refresh state, the web view. A plain label is shown on its parent's
+        /// line; #N numbers a path that repeats.
         /// </summary>
         public string Show()
         {
             StringBuilder sb = new StringBuilder();
+            Dictionary<string, int> seen = new Dictionary<string, int>();
             foreach (KeyValuePair<string, GameObject> pair in Objects())
             {
+                int n;
+                seen[pair.Key] = n = seen.ContainsKey(pair.Key) ? seen[pair.Key] + 1 : 1;
+                if (IsPlainLabel(pair.Value.transform))
+                    continue;
                 StringBuilder line = new StringBuilder();
-                foreach (Component c in pair.Value.Components)
+                Describe(pair.Value, line);
+                for (int i = 0; i < pair.Value.transform.childCount; i++)
                 {
-                    if (c is UILabel)
-                        line.Append(" \"" + Visible(((UILabel)c).text) + "\"");
-                    else if (c is UIInput)
-                        line.Append(" input=\"" + ((UIInput)c).value + "\"");
-                    else if (c is UISprite && ((UISprite)c).spriteName != string.Empty)
-                        line.Append(" sprite=" + ((UISprite)c).spriteName);
-                    else if (c is UIButton)
-                        line.Append(((UIButton)c).isEnabled ? " [button]" : " [disabled]");
-                    else if (c is UIToggle && ((UIToggle)c).value)
-                        line.Append(" [on]");
-                    else if (c is UITexture)
-                        line.Append(((UITexture)c).mainTexture != null ? " [picture]" : " [no picture]");
-                    else if (c is UIScrollView)
-                    {
-                        UIScrollView s = (UIScrollView)c;
-                        line.Append(" scroll y=" + s.transform.localPosition.y + (s.CanDragToGetMore ? " more" : " end") + " state=" + s.DragToRefresh.State);
-                    }
-                    else if (c is UniWebView)
-                    {
-                        UniWebView w = (UniWebView)c;
-                        line.Append(" web url=" + w.url + (w.Shown ? " shown" : " hidden") + (w.Page == null ? " loading" : " page=" + w.Page.Length + "B"));
-                    }
+                    Transform child = pair.Value.transform.GetChild(i);
+                    if (child.gameObject.activeSelf && IsPlainLabel(child))
+                        line.Append(" " + child.name + "=\"" + Visible(child.GetComponent<UILabel>().text) + "\"");
                 }
                 if (line.Length > 0)
-                    sb.AppendLine(pair.Key + line);
+                    sb.AppendLine(pair.Key + (n > 1 ? "#" + n : string.Empty) + line);
             }
             return sb.ToString();
+        }
+
+        private static bool IsPlainLabel(Transform t)
+        {
+            return t.parent != null && t.childCount == 0 && t.gameObject.Components.Count == 2 && t.GetComponent<UILabel>() != null;
+        }
+
+        private static void Describe(GameObject go, StringBuilder line)
+        {
+            foreach (Component c in go.Components)
+            {
+                if (c is UILabel)
+                    line.Append(" \"" + Visible(((UILabel)c).text) + "\"");
+                else if (c is UIInput)
+                    line.Append(" input=\"" + ((UIInput)c).value + "\"");
+                else if (c is UISprite && ((UISprite)c).spriteName != string.Empty)
+                    line.Append(" sprite=" + ((UISprite)c).spriteName);
+                else if (c is UIButton)
+                    line.Append(((UIButton)c).isEnabled ? " [button]" : " [disabled]");
+                else if (c is UIToggle && ((UIToggle)c).value)
+                    line.Append(" [on]");
+                else if (c is UITexture)
+                    line.Append(((UITexture)c).mainTexture != null ? " [picture]" : " [no picture]");
+                else if (c is UIScrollView)
+                {
+                    UIScrollView s = (UIScrollView)c;
+                    line.Append(" scroll y=" + s.transform.localPosition.y + (s.CanDragToGetMore ? " more" : " end") + " state=" + s.DragToRefresh.State);
+                }
+                else if (c is UniWebView)
+                {
+                    UniWebView w = (UniWebView)c;
+                    line.Append(" web url=" + w.url + (w.Shown ? " shown" : " hidden") + (w.Page == null ? " loading" : " page=" + w.Page.Length + "B"));
+                }
+            }
         }
 
         /// <summary>

@@ -5,6 +5,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 
 namespace UnityEngine
 {
@@ -34,7 +35,8 @@ namespace UnityEngine
                 // instance of its own.
                 if (f.GetValue(c) == null && f.FieldType.IsClass && !f.FieldType.IsArray && f.FieldType.IsSerializable
                     && !typeof(Object).IsAssignableFrom(f.FieldType) && f.FieldType != typeof(string))
-                    f.SetValue(c, Activator.CreateInstance(f.FieldType, true));
+                    f.SetValue(c, f.FieldType.GetConstructor(Members & ~BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null) != null
+                        ? Activator.CreateInstance(f.FieldType, true) : RuntimeHelpers.GetUninitializedObject(f.FieldType));
             }
             MonoBehaviour mb = c as MonoBehaviour;
             if (mb != null && go._live)

@@ -8,7 +8,10 @@ public class UIScrollView : MonoBehaviour
     public UIDragToRefresh DragToRefresh;
     public Action RefreshAction;
     public Action GetMoreAction;
-    public bool CanDragToGetMore;
+    /// <summary>
+    /// Getting more is allowed until the list says there is no more.
+    /// </summary>
+    public bool CanDragToGetMore = true;
     public bool isCanGetMore = true;
     public bool mCalculatedBounds;
 
