@@ -292,6 +292,14 @@ namespace UnityEngine
         }
 
         /// <summary>
+        /// WWW requests that have not finished.
+        /// </summary>
+        public static int PendingRequests
+        {
+            get { return WWW._pending; }
+        }
+
+        /// <summary>
         /// Runs one frame: Start for new behaviours, every Update, then the coroutines that wait.
         /// </summary>
         public static void RunFrame()

@@ -24,6 +24,7 @@ namespace UnityEngine
     /// </summary>
     public class WWW : IDisposable
     {
+        internal static int _pending;
         private static readonly HttpClient _client = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
         private readonly CancellationTokenSource _cancel = new CancellationTokenSource();
         private volatile bool _isDone;
@@ -88,6 +89,7 @@ namespace UnityEngine
 
         private async void Run(string address, WWWForm form)
         {
+            Interlocked.Increment(ref _pending);
             try
             {
                 HttpResponseMessage response = form == null
@@ -102,6 +104,7 @@ namespace UnityEngine
                 _error = e.Message;
             }
             _isDone = true;
+            Interlocked.Decrement(ref _pending);
         }
 
         public void Dispose()
