@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 
 namespace E
@@ -39,35 +40,17 @@ namespace E
             GUIManager.Instance.CloseUI(ctrl, ignoreAnim);
         }
 
-        private UICtrlBase Newest()
-        {
-            for (int i = _opened.Count - 1; i >= 0; i--)
-            {
-                if (_opened[i].IsOpen)
-                    return _opened[i];
-            }
-            return null;
-        }
-
         /// <summary>
         /// True when a front screen took the event.
         /// </summary>
         public bool AndroidReturnEvent()
         {
-            UICtrlBase ctrl = Newest();
-            if (ctrl == null)
-                return false;
-            ctrl.AndroidReturnEvent();
-            return true;
+            return Hand(ctrl => ctrl.AndroidReturnEvent());
         }
 
         public bool SwipeLeftEvent()
         {
-            UICtrlBase ctrl = Newest();
-            if (ctrl == null)
-                return false;
-            ctrl.SwipeLeftEvent();
-            return true;
+            return Hand(ctrl => ctrl.SwipeLeftEvent());
         }
 
         /// <summary>
@@ -75,7 +58,21 @@ namespace E
         /// </summary>
         public bool SwipeRightEvent()
         {
-            return Newest() != null;
+            return Hand(null);
+        }
+
+        private bool Hand(Action<UICtrlBase> handler)
+        {
+            for (int i = _opened.Count - 1; i >= 0; i--)
+            {
+                if (_opened[i].IsOpen)
+                {
+                    if (handler != null)
+                        handler(_opened[i]);
+                    return true;
+                }
+            }
+            return false;
         }
     }
 }
