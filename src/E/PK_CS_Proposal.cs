@@ -11,13 +11,13 @@ namespace E
         }
 
         /// <summary>
-        /// The text is appended as it is, like the other requests' values.
+        /// The free text is escaped, since SendHttpRequest splits the fields on '?', '&amp;' and '='.
         /// </summary>
         public override string Encode()
         {
             StringBuilder sendMessage = new StringBuilder();
             sendMessage.Append("content=");
-            sendMessage.Append(content);
+            sendMessage.Append(System.Uri.EscapeDataString(content));
             return sendMessage.ToString();
         }
     }

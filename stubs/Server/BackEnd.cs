@@ -206,8 +206,10 @@ namespace Server
                     _sessions.Remove(uid);
                     return Reply(9);
                 case "proposal.action":
-                    Proposals.Add(Get(f, "content"));
-                    Log?.WriteLine("proposal from " + FindUser(me).Account + ": " + Get(f, "content"));
+                    // The app sends the text escaped.
+                    string text = Uri.UnescapeDataString(Get(f, "content"));
+                    Proposals.Add(text);
+                    Log?.WriteLine("proposal from " + FindUser(me).Account + ": " + text);
                     return null;
                 default:
                     status = 404;
