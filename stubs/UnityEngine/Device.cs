@@ -21,8 +21,7 @@ namespace UnityEngine
     public enum NetworkReachability
     {
         NotReachable,
-        ReachableViaCarrierDataNetwork,
-        ReachableViaLocalAreaNetwork
+        ReachableViaLocalAreaNetwork = 2
     }
 
     public static class Application
@@ -128,7 +127,6 @@ namespace UnityEngine
 
     public enum CameraClearFlags
     {
-        Skybox = 1,
         SolidColor = 2
     }
 

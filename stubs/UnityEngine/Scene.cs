@@ -286,11 +286,6 @@ namespace UnityEngine
         /// </summary>
         public static TextWriter LogWriter = Console.Error;
 
-        public static int FrameCount
-        {
-            get { return Scene.Frame; }
-        }
-
         /// <summary>
         /// WWW requests that have not finished.
         /// </summary>

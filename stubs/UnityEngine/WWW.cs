@@ -157,7 +157,6 @@ namespace UnityEngine
 
     public enum FilterMode
     {
-        Point,
-        Bilinear
+        Bilinear = 1
     }
 }

@@ -92,6 +92,7 @@ namespace App.Tests
         public static void Reset()
         {
             Engine.LogWriter = null;
+            Engine.Reachability = NetworkReachability.ReachableViaLocalAreaNetwork;
             Engine.UnloadScene();
             Assembly app = typeof(E.AppManager).Assembly;
             ((IDictionary)app.GetType("MessengerTable").GetField("_events", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();

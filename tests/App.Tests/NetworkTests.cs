@@ -133,6 +133,25 @@ namespace App.Tests
         }
 
         [Fact]
+        public void FailureTipsOnlyWithoutNetworkAndAtMostOnceIn300s()
+        {
+            using (AppRun run = new AppRun())
+            using (Canned server = new Canned())
+            {
+                run.App.GameIP = server.Address;
+                server.Status = 500;
+                Send(run, "a=1");
+                Assert.DoesNotContain("UIViewCommonTips", run.Do());
+                Engine.Reachability = NetworkReachability.NotReachable;
+                Probe probe = Send(run, "a=1");
+                Assert.Equal(new object[] { "没有网络连接", 1 }, new object[] { run.Text("TipsLabel"), probe.Backs });
+                run.Do("click Bg");
+                Send(run, "a=1");
+                Assert.DoesNotContain("UIViewCommonTips", run.Do());
+            }
+        }
+
+        [Fact]
         public void HandlerAndReadersFollowTheRules()
         {
             string names = string.Empty;

@@ -5,9 +5,7 @@ using UnityEngine;
 public enum SwipeDirection
 {
     Right,
-    Left,
-    Up,
-    Down
+    Left
 }
 
 public class SwipeGesture
