@@ -126,19 +126,15 @@ namespace Player
                 n = int.Parse(path.Substring(hash + 1));
                 path = path.Substring(0, hash);
             }
-            GameObject found = null;
+            List<GameObject> matches = new List<GameObject>();
             foreach (KeyValuePair<string, GameObject> pair in Objects())
             {
-                if ((pair.Key == path || pair.Key.EndsWith("/" + path)) && (n == 0 || --n == 0))
-                {
-                    found = pair.Value;
-                    if (n == 0 && hash > 0)
-                        break;
-                }
+                if (pair.Key == path || pair.Key.EndsWith("/" + path))
+                    matches.Add(pair.Value);
             }
-            if (found == null)
+            if (matches.Count == 0 || n > matches.Count)
                 throw new ArgumentException("no object " + path);
-            return found;
+            return n > 0 ? matches[n - 1] : matches[matches.Count - 1];
         }
 
         public UniWebView WebView()
