@@ -298,10 +298,10 @@ public class Calendar : MonoBehaviour {
     //日期取消 关闭日历
     void BtnXClick(GameObject obj)
     {
-        // Only the backing date resets here. The grid keeps the old month until the next
-        // RefreshCalendar.
+        // Back to today, so the calendar reopens on the current month.
         _dateTime = DateTime.Now;
-        gameObject.SetActive(false);
+        RefreshCalendar();
+        E.GUIFrontUIManager.Instance.CloseUI<E.UICtrlCalendarPanel>(false);
     }
     //日期确定
     void BtnOkClick(GameObject obj)
@@ -326,11 +326,12 @@ public class Calendar : MonoBehaviour {
         {
             callBack(_dateTime);
         }
-        // After the callback the calendar returns to today, so it reopens on the current month. It
-        // hides its parent, not itself.
+        SelectTime = string.Format("{0}-{1}-{2}", _dateTime.Year, _dateTime.Month, _dateTime.Day);
+        Messenger<string>.Broadcast("CreateTime", SelectTime);
+        // After the callback the calendar returns to today, so it reopens on the current month.
         _dateTime = DateTime.Now;
         RefreshCalendar();
-        transform.parent.gameObject.SetActive(false);
+        E.GUIFrontUIManager.Instance.CloseUI<E.UICtrlCalendarPanel>(false);
     }
     //日期事件，点击切换日期
     void BtnItemClick(GameObject obj)
@@ -342,31 +343,8 @@ public class Calendar : MonoBehaviour {
         int month = int.Parse(timeArray[0]);
         int day = int.Parse(timeArray[1]);
         _curDay = day;
-        // A cell from a neighbouring month only moves one month and keeps the current day. The
-        // clicked day is applied only inside the shown month.
-        if (year > _dateTime.Year)
-        {
-            _dateTime = _dateTime.AddMonths(1);
-        }
-        else if (year < _dateTime.Year)
-        {
-            _dateTime = _dateTime.AddMonths(-1);
-        }
-        else
-        {
-            if (month < _dateTime.Month)
-            {
-                _dateTime = _dateTime.AddMonths(-1);
-            }
-            else if (month > _dateTime.Month)
-            {
-                _dateTime = _dateTime.AddMonths(1);
-            }
-            else
-            {
-                _dateTime = _dateTime.AddDays((day - _dateTime.Day));
-            }
-        }
+        // A cell from a neighbouring month gives its own date too.
+        _dateTime = new DateTime(year, month, day);
         // Not zero-padded, so month 3 appears as "-3-". Listeners of "CreateTime" receive this
         // string before the panel closes.
         SelectTime = string.Format("{0}-{1}-{2}",_dateTime.Year,_dateTime.Month ,_dateTime.Day);

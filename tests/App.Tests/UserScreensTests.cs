@@ -265,21 +265,29 @@ namespace App.Tests
             using (AppRun run = new AppRun(signIn: true))
             {
                 DateTime now = DateTime.Today, last = now.AddMonths(-1), next = now.AddMonths(1);
+                string shown = now.Year + " " + now.Month;
+                Func<string> header = () => run.Text("YearPageCtrl/Num") + " " + run.Text("MonthPageCtrl/Num");
                 run.Do("click ManageButton");
                 run.Do("click UIViewOtherUserPanel/BtnSearch", "click BtnStart");
-                Assert.Equal(now.Year + " " + now.Month, run.Text("YearPageCtrl/Num") + " " + run.Text("MonthPageCtrl/Num"));
+                Assert.Equal(shown, header());
                 run.Do("click MonthPageCtrl/Next");
-                Assert.Equal(next.Year + " " + next.Month, run.Text("YearPageCtrl/Num") + " " + run.Text("MonthPageCtrl/Num"));
-                run.Do("click BtnReset");
-                Assert.Equal(now.Month.ToString(), run.Text("MonthPageCtrl/Num"));
+                Assert.Equal(next.Year + " " + next.Month, header());
+                run.Do("click BtnReset", "click MonthPageCtrl/Prev");
+                // OK confirms the shown month's day and closes; the calendar opens again on today's month.
+                Assert.DoesNotContain("UIViewCalendarPanel", run.Do("click BtnOk"));
+                Assert.Equal(last.Year + "-" + last.Month + "-" + last.Day, run.Text(Search + "StartTime"));
+                run.Do("click BtnStart");
+                Assert.Equal(shown, header());
                 string screen = run.Do("click Dates/" + now.Year + ":" + now.Month + "/3/Btn");
                 Assert.DoesNotContain("UIViewCalendarPanel", screen);
                 Assert.Equal(now.Year + "-" + now.Month + "-3", run.Text(Search + "StartTime"));
-                run.Do("click BtnEnd", "click MonthPageCtrl/Prev");
-                Assert.Equal(last.Year + " " + last.Month, run.Text("YearPageCtrl/Num") + " " + run.Text("MonthPageCtrl/Num"));
-                screen = run.Do("click Dates/" + last.Year + ":" + last.Month + "/28/Btn");
+                Assert.DoesNotContain("UIViewCalendarPanel", run.Do("click BtnEnd", "click MonthPageCtrl/Prev", "click BtnX"));
+                run.Do("click BtnEnd");
+                Assert.Equal(shown, header());
+                // A trailing cell of the month after the shown one gives its own date.
+                screen = run.Do("click MonthPageCtrl/Prev", "click MonthPageCtrl/Prev", "click Dates/" + last.Year + ":" + last.Month + "/1/Btn");
                 Assert.DoesNotContain("UIViewCalendarPanel", screen);
-                Assert.Equal(last.Year + "-" + last.Month + "-28", run.Text(Search + "EndTime"));
+                Assert.Equal(last.Year + "-" + last.Month + "-1", run.Text(Search + "EndTime"));
                 Assert.Equal(now.Year + "-" + now.Month + "-3", run.Text(Search + "StartTime"));
                 run.Do("click " + Search + "BtnReturn", "click CommisionButton", "click UIViewCommissionPanel/BtnSearch", "click BtnStart");
                 Assert.Contains("UIViewCalendarPanel/Calendar/Dates/", run.Do());
