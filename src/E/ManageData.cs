@@ -124,14 +124,14 @@ namespace E
         /// <summary>
         /// 查询用户详情
         /// </summary>
-        public void SendSearchUserDetails(string UserAccount, string UserName, string UserPhone, string startTime, string endTime, int Reviewed, int Signed,int UserGrade)
+        public void SendSearchUserDetails(string UserAccount, string UserName, string UserPhone, string startTime, string endTime, int Reviewed, int Signed,int UserGrade, System.Action action = null)
         {
             // Clears the list first so results from the previous query do not mix with the new
             // search results.
             _myOtherUserList.Clear();
             // The first page starts at uid 0 and requests 20 records; later pages use the last uid
             // as a cursor.
-            HttpNetworkManager.Instance.SendGetMyOtherUserList(UserAccount, UserName, UserPhone, startTime, endTime, Reviewed, Signed, UserGrade, 0, 20);
+            HttpNetworkManager.Instance.SendGetMyOtherUserList(UserAccount, UserName, UserPhone, startTime, endTime, Reviewed, Signed, UserGrade, 0, 20, action);
         }
 
 

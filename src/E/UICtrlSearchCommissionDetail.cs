@@ -180,7 +180,8 @@ namespace E
                 return;
 
             // All fields are cleared after switching back, so the next visit starts with an empty
-            // form.
+            // form, and no search flag is left set.
+            CommissionManager.Instance.isSearch = false;
             CommissionManager.Instance.OpenCommissionPanel();
 
             _cachedView.userAccount.value = null;

@@ -108,8 +108,9 @@ namespace E
         /// </summary>
         public void DragRefresh()
         {
-            // This refresh reloads the unfiltered list, not the search results.
-            AppManager.Instance.ManageData.SendGetMyOtherUser(StopLoad);
+            // Reloads the first page of the same search, with the criteria saved by SearchValue.
+            ManageManager m = ManageManager.Instance;
+            AppManager.Instance.ManageData.SendSearchUserDetails(m.UserAccount, m.UserName, m.UserPhone, m.startTime, m.endTime, m.Reviewed, m.Signed, m.UserGrade, StopLoad);
            _cachedView.ScrollView.DragToRefresh.DragToRefresh("查询结果");
         }
 

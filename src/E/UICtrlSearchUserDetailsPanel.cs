@@ -44,9 +44,9 @@ namespace E
 
         public void OnChaXunClickHandler()
         {
-            // Rejects the search only when every field is empty. The dropdowns reset to "全部", not
-            // empty, so after a reset this check almost never stops a search.
-            if(_cachedView.UserAccount.value == string.Empty && _cachedView.UserName.value == string.Empty && _cachedView.UserPhone.value == string.Empty && _cachedView.startTime.text == string.Empty && _cachedView.endTime.text == string.Empty && _cachedView.Reviewed.text == string.Empty && _cachedView.Signed.text == string.Empty && _cachedView.UserGrade.text == string.Empty)
+            // Rejects the search when every field is empty and every choice means "全部" (codes 2, 2
+            // and 5).
+            if(_cachedView.UserAccount.value == string.Empty && _cachedView.UserName.value == string.Empty && _cachedView.UserPhone.value == string.Empty && _cachedView.startTime.text == string.Empty && _cachedView.endTime.text == string.Empty && ReviewedCommon(_cachedView.Reviewed.text) == 2 && SignedCommon(_cachedView.Signed.text) == 2 && GradeCommon(_cachedView.UserGrade.text) == 5)
             {
                 UITipsManager.Instance.ShowMsg("查询条件不能全部为空");
                 return;
@@ -140,8 +140,10 @@ namespace E
         /// </summary>
         public void OnReturnClickHandler()
         {
-            // Resets the fields to their defaults before closing, so the next open starts blank.
+            // Resets the fields to their defaults before closing, so the next open starts blank,
+            // and clears the search flag, as the result panel's return does.
             if (!(bool)_uiPanel || !_isOpen) { return; }
+            ManageManager.Instance.IsSearch = false;
             _cachedView.UserAccount.value = string.Empty;
 
             _cachedView.UserName.value = string.Empty;

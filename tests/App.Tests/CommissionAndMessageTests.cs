@@ -95,6 +95,9 @@ namespace App.Tests
                 Assert.DoesNotContain("UIViewCommonTips", screen);
                 Assert.DoesNotContain("UIViewSearchCommissiomDetail", screen);
                 Assert.Equal(20, Rows(screen, "UIViewItemCommission").Length);
+                // A search with no match opens nothing, and Return leaves no search flag behind.
+                run.Do("click BtnSearch", "type UserAccount zzz", "click UIViewSearchCommissiomDetail/BtnSearch", "click UIViewSearchCommissiomDetail/BtnReturn");
+                Assert.DoesNotContain("UIViewSearchCommissionResultDetail", run.Do("drag UIViewCommissionPanel/ScrollView down 100"));
             }
         }
 

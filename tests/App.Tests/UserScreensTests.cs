@@ -207,6 +207,11 @@ namespace App.Tests
                 string screen = run.Do("click " + Search + "BtnSearch");
                 Assert.Equal(new[] { "u010", "u022", "u026" }, Rows(screen, Result));
                 Assert.Equal("共有用户3人 一级代理3 二级代理0人", run.Text(Result + "MyUserNum"));
+                // Pull down reloads the first page of the same search.
+                screen = run.Do("drag " + Result + "ScrollView down 100");
+                Assert.Equal(new[] { "u010", "u022", "u026" }, Rows(screen, Result));
+                Assert.Contains(Result + "ScrollView scroll y=0 more state=Idle", screen);
+                Assert.Equal("共有用户3人 一级代理3 二级代理0人", run.Text(Result + "MyUserNum"));
                 screen = run.Do("click " + Result + "BtnReturn");
                 Assert.DoesNotContain(Result, screen);
                 Assert.DoesNotContain(Search, run.Do("click " + Search + "BtnReturn"));
@@ -235,13 +240,15 @@ namespace App.Tests
             using (AppRun run = new AppRun(signIn: true))
             {
                 run.Do("click ManageButton");
-                run.Do("click UIViewOtherUserPanel/BtnSearch", "type " + Search + "Reviewed",
-                    "type " + Search + "Signed", "type " + Search + "UserGrade", "click " + Search + "BtnSearch");
+                run.Do("click UIViewOtherUserPanel/BtnSearch", "click " + Search + "BtnSearch");
                 Assert.Equal("查询条件不能全部为空", run.Text("TipsLabel"));
                 Assert.Single(Regex.Matches(run.ServerLog.ToString(), "action=su.action"));
                 string screen = run.Do("click Bg", "type " + Search + "UserAccount u0", "type " + Search + "StartTime " + Day(-1), "type " + Search + "Signed 已签约", "click BtnClear");
                 Assert.Contains(Search + "UserAccount input=\"\"", screen);
                 Assert.Contains("StartTime=\"\" EndTime=\"\" Reviewed=\"全部\" Signed=\"全部\" UserGrade=\"全部\"", screen);
+                // A search with no match opens nothing, and Return leaves no search flag behind.
+                Assert.DoesNotContain(Result, run.Do("type " + Search + "UserAccount zzz", "click " + Search + "BtnSearch"));
+                Assert.DoesNotContain(Result, run.Do("click " + Search + "BtnReturn", "drag UIViewOtherUserPanel/ScrollView down 100"));
             }
         }
 
