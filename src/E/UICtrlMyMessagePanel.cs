@@ -26,6 +26,7 @@ namespace E
         {
             base.Awake();
             AddListener("UpdateMyMessageItem", UpdateMyMessageItem);
+            AddListener("UpdateMoveDown", UpdateMoveDown);
         }
         
         public override bool Init()
@@ -193,6 +194,8 @@ namespace E
             // Marks the scroll bounds for recalculation after rows moved.
             _cachedView.ScrollView.mCalculatedBounds = false;
             upState = false;
+            // The bottom row is no longer the last message, so rows may move down again.
+            Messenger.Broadcast("UpdateMoveDown");
         }
         
         private void MoveDown()
@@ -206,7 +209,8 @@ namespace E
                 return;
             }
             // Guards against a second MoveDown while one is in progress; the end-of-list path
-            // without more pages leaves it set until UpdateMoveDown or RefurbishPos clears it.
+            // without more pages leaves it set until a row moves up ("UpdateMoveDown") or
+            // RefurbishPos clears it.
             downState = true;
             UICtrlMyMessageList _topTradeItem = _myMessagePool.GetItem(0);  
             UICtrlMyMessageList _bottomTradeItem = _myMessagePool.GetItem(_myMessagePool.Count - 1);
@@ -284,7 +288,9 @@ namespace E
         
         public void DragRefresh()
         {
-            // Asks for the first page again; its reply replaces the list.
+            // Asks for the first page again; its reply replaces the list and lays the cleared rows
+            // out from the top.
+            RefurbishPos();
             HttpNetworkManager.Instance.SendGetMyMessageList(0, StopLoad);
             _cachedView.ScrollView.DragToRefresh.DragToRefresh("我的消息");
         }  

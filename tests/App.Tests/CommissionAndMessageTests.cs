@@ -128,32 +128,49 @@ namespace App.Tests
         [Fact]
         public void MessagesPageAndRecycleRows()
         {
-            using (AppRun run = new AppRun(signIn: true))
+            using (AppRun run = new AppRun(AppRun.Data(messages: 34), signIn: true))
             {
                 const string view = "UIViewMyMessagePanel/ScrollView";
                 string[] rows = Rows(run.Do("click MessageButton"), "UIViewMyMessageList");
                 Assert.Equal(10, rows.Length);
                 Assert.Equal("MessageId=\"1\" MessageTitle=\"消息1\"", rows[0]);
-
-                rows = Rows(run.Do("drag " + view + " up 100"), "UIViewMyMessageList");
-                Assert.Equal(15, rows.Length);
-                Assert.Equal("MessageId=\"15\" MessageTitle=\"消息15\"", rows[14]);
+                run.Do("drag " + view + " up 500");
+                Assert.Equal(Enumerable.Range(1, 15), Placed(run));
                 Assert.Equal(20, run.App.MessageData.MyMessageList.Count);
 
-                string screen = run.Do("drag " + view + " up 1100");
-                rows = Rows(screen, "UIViewMyMessageList");
-                Assert.Equal("MessageId=\"16\" MessageTitle=\"消息16\"", rows[0]);
-                Assert.Equal("MessageId=\"17\" MessageTitle=\"消息17\"", rows[1]);
-                Assert.Equal(-1600f, run.Host.Find("UIViewMyMessageList#2").transform.localPosition.y);
-                Assert.Equal(15, run.Host.Find(view + "/Items").transform.childCount);
+                // Down to the end, up to the top and down again: 15 recycled rows follow the list.
+                string screen = null;
+                for (int i = 0; i < 6; i++)
+                    screen = run.Do("drag " + view + " up 500");
                 Assert.Contains("end state=NoMore", screen);
+                Assert.Equal(Enumerable.Range(20, 15), Placed(run));
+                Assert.Equal(15, run.Host.Find(view + "/Items").transform.childCount);
+                for (int i = 0; i < 7; i++)
+                    run.Do("drag " + view + " down 500");
+                Assert.Equal(Enumerable.Range(5, 15), Placed(run));
+                for (int i = 0; i < 6; i++)
+                    run.Do("drag " + view + " up 500");
+                Assert.Equal(Enumerable.Range(20, 15), Placed(run));
 
+                // A pull down reloads the first page; the next page stacks under it.
                 screen = run.Do("drag " + view + " down 5000");
-                rows = Rows(screen, "UIViewMyMessageList");
-                Assert.Equal(10, rows.Length);
-                Assert.Equal("MessageId=\"1\" MessageTitle=\"消息1\"", rows[0]);
+                Assert.Equal(Enumerable.Range(1, 10), Placed(run));
                 Assert.Contains(view + " scroll y=0 more", screen);
+                run.Do("drag " + view + " up 500");
+                Assert.Equal(Enumerable.Range(1, 15), Placed(run));
             }
+        }
+
+        /// <summary>
+        /// The ids of the message rows shown, in order; each row must stand at its message's place.
+        /// </summary>
+        private static int[] Placed(AppRun run)
+        {
+            UnityEngine.Transform items = run.Host.Find("UIViewMyMessagePanel/ScrollView/Items").transform;
+            UnityEngine.Transform[] shown = Enumerable.Range(0, items.childCount).Select(items.GetChild).Where(t => t.gameObject.activeSelf).ToArray();
+            int[] ids = shown.Select(t => int.Parse(t.FindChild("MessageId").GetComponent<UILabel>().text)).ToArray();
+            Assert.Equal(ids.Select(id => -100f * (id - 1)), shown.Select(t => t.localPosition.y));
+            return ids.OrderBy(id => id).ToArray();
         }
 
         [Fact]
