@@ -167,6 +167,12 @@ namespace E
 
         public override void Clear()
         {
+            _myCommissionList.Clear();
+            _myCommissionListMore = false;
+            _count = 0;
+            _allmoney = null;
+            _curSearchCommissionDetail = new string[7];
+            _commissionInfo = null;
         }
     }
 }

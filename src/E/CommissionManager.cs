@@ -43,10 +43,12 @@ namespace E
             {
                 return false;
             }
-            // Only the first open picks the list screen. _curPanel survives Close, so a later open
-            // shows the last sub-screen again.
-            if (_curPanel == CommissionPanel.None)
+            // The first open, and the first after a log out closed the sub-screen, picks the list
+            // screen. Otherwise _curPanel survives Close, so a later open shows the last sub-screen
+            // again.
+            if (_curPanel == CommissionPanel.None || !_curOpenPanel.IsOpen)
             {
+                _curPanel = CommissionPanel.None;
                 ChangePanel(CommissionPanel.Commission);
             }
             return true;

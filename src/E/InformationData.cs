@@ -32,6 +32,18 @@ namespace E
         {
             GUIManager.Instance.CloseUI<InformationManager>(false);
             GUIManager.Instance.CloseUI<UICtrlMainTag>(false);
+            // The tabs' sub-screens close and the data holders forget the account, so the next
+            // sign-in opens every tab afresh, as the first one did.
+            GUIFrontUIManager.Instance.CloseUI<UICtrlIndexPanel>(false);
+            GUIFrontUIManager.Instance.CloseUI<UICtrlMyMessagePanel>(false);
+            if (CommissionManager.Instance != null)
+            {
+                CommissionManager.Instance.isSearch = false;
+                GUIManager.Instance.CloseUI(CommissionManager.Instance._curOpenPanel, false);
+            }
+            AppManager.Instance.ManageData.Clear();
+            AppManager.Instance.CommissiomData.Clear();
+            AppManager.Instance.MessageData.Clear();
             GUIFrontUIManager.Instance.OpenUI<UICtrlLogin>(null, false);
         }
 

@@ -190,7 +190,12 @@ namespace E
         /// </summary>
         public override void Clear()
         {
-
+            _indexchartlist.Clear();
+            indexImg = null;
+            _myOtherUserList.Clear();
+            _myOtherUserMore = false;
+            _otherUser = null;
+            IsInSetUp = false;
         }
 
         #endregion

@@ -67,7 +67,9 @@ namespace E
 
         public override void Clear()
         {
-
+            IsInSetUp = false;
+            _myMessagelist.Clear();
+            _myMessageMore = false;
         }
     }
 }

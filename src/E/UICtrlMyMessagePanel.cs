@@ -143,9 +143,9 @@ namespace E
         /// </summary>
         public void OnMoveUpdate()
         {
-            // With fewer than two rows there is nothing to recycle, and the second row is read
-            // below.
-            if(_myMessagePool.Count < 2)
+            // With fewer than two rows or messages there is nothing to recycle, and the second row
+            // is read below (reading a row shows it, even a blank one left from a longer list).
+            if(_myMessagePool.Count < 2 || itemlist.Count < 2)
                 return;
             float _posY = _cachedView.ScrollView.transform.localPosition.y + _myMessagePool.GetItem(0).UITrans.localPosition.y;
             if(_posY > 1000)

@@ -35,6 +35,9 @@ namespace E
         {
             if(!base.Open(value, ignoreAnim))
                 return false;
+            // Resetting to None lets ChangePanel open the dashboard again after a log out closed
+            // it; while it is still open, opening it does nothing.
+            _curPanel = IUserPanel.None;
             ChangePanel(IUserPanel.Index);
             return true;
         }

@@ -14,7 +14,7 @@ namespace App.Tests
         /// <summary>
         /// The visible rows of an item view, each as its label texts.
         /// </summary>
-        private static string[] Rows(string screen, string item)
+        internal static string[] Rows(string screen, string item)
         {
             return Regex.Matches(screen, "/" + item + @"(#\d+)? \[button\](.*)").Select(m => m.Groups[2].Value.Trim()).ToArray();
         }

@@ -49,21 +49,33 @@ namespace App.Tests
         [Fact]
         public void LogOutAndSignInAgain()
         {
-            using (AppRun run = new AppRun(signIn: true))
+            // A second account "boss" of team demo with one user of its own, created today, its
+            // commission and its message.
+            string data = AppRun.Data().Replace("],\"commissions\":[", ",{\"id\":200,\"team\":\"demo\",\"account\":\"boss\",\"password\":\"654321\",\"daysAgo\":90},"
+                + "{\"id\":201,\"account\":\"b201\",\"parent\":200,\"daysAgo\":0}],\"commissions\":[{\"id\":300,\"owner\":200,\"user\":201,\"daysAgo\":0,\"days\":1,\"money\":7},")
+                .Replace("]}", ",{\"id\":99,\"owner\":200,\"title\":\"老板\",\"content\":\"\"}]}");
+            using (AppRun run = new AppRun(data, signIn: true))
             {
+                run.Do("click ManageButton", "click CommisionButton", "click MessageButton", "click UserButton");
+                Assert.Equal("5", run.Text("Chart/Point7/Value"));
                 string screen = run.Do("click InformationButton", "click BtnSet", "click BtnLogout");
                 Assert.Contains("UIViewLogin/BtnLogin [button]", screen);
                 Assert.DoesNotContain("UIViewMainTag", screen);
                 Assert.DoesNotContain("UIViewSetPanel", screen);
                 Assert.Contains("exit.action", run.ServerLog.ToString());
 
-                run.SignIn();
-                screen = run.Do();
+                // The other account sees its own data on every tab, from the first page.
+                int charts = run.ServerLog.ToString().Split("cis.action").Length;
+                screen = run.Do("type Team demo", "type User boss", "type Password 654321", "click BtnLogin");
                 Assert.DoesNotContain("UIViewLogin", screen);
                 Assert.Contains("UIViewMainTag/UserButton [disabled]", screen);
                 Assert.Contains("UIViewMainTag/InformationButton [button]", screen);
-                Assert.Contains("UIViewIndexPanel/Chart/Point7 Value=", screen);
-                Assert.Contains("UIViewUserInformationPanel Title", run.Do("click InformationButton"));
+                Assert.True(run.ServerLog.ToString().Split("cis.action").Length > charts);
+                Assert.Equal("1", run.Text("Chart/Point7/Value"));
+                Assert.Contains("UIViewOtherUserPanel Title=\"用户管理\" MyUserNum=\"共有用户1人", run.Do("click ManageButton"));
+                Assert.Contains("UIViewCommissionPanel Title=\"佣金管理\" UserMsg=\"有效交易共1笔 总佣金：7.00元\"", run.Do("click CommisionButton"));
+                Assert.Equal(new[] { "MessageId=\"99\" MessageTitle=\"老板\"" }, CommissionAndMessageTests.Rows(run.Do("click MessageButton"), "UIViewMyMessageList"));
+                Assert.Contains("UserAccount=\"boss\"", run.Do("click InformationButton"));
             }
         }
 
