@@ -43,7 +43,8 @@ namespace E
                 yield break;
 
             }
-            // File.WriteAllBytes does not create folders, so the Config folder must already exist.
+            // File.WriteAllBytes does not create folders: the Config folder is made first.
+            Directory.CreateDirectory(Path.GetDirectoryName(path));
             File.WriteAllBytes(path, data.bytes);
 
         }

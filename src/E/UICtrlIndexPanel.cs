@@ -88,9 +88,9 @@ namespace E
                 _cachedView.averageVale[i].text = (_max*(i + 1)/4).ToString();
             }
             float Posi = 0;
-            // Scale maps the largest count to a height of 280; a zero largest count uses 1 to
-            // avoid dividing by zero.
-            Posi = _dayCount[_dayCount.Count - 1] / 280f;
+            // Scale maps the axis top to a height of 280; a zero top uses 1 to avoid dividing by
+            // zero.
+            Posi = _max / 280f;
             if(Posi == 0)
             {
                 Posi = 1;

@@ -189,21 +189,23 @@ namespace App.Tests
         {
             using (AppRun run = new AppRun())
             {
+                // A new device's data folder has no Config folder: the download makes it.
                 string dir = Path.Combine(Application.persistentDataPath, "Config");
-                Directory.CreateDirectory(dir); // LoadConfigData does not make the folder
+                if (Directory.Exists(dir))
+                    Directory.Delete(dir, true);
                 string file = Path.Combine(dir, "config.eph");
+                run.App.GameIP = run.Address;
+                AppConfig.Instance.StartCoroutine(AppConfig.Instance.LoadConfigData());
+                run.Settle();
+                byte[] served = File.ReadAllBytes(Path.Combine(AppContext.BaseDirectory, "public", "config.eph"));
+                Assert.Equal(served, File.ReadAllBytes(file));
                 File.WriteAllText(file, "old");
                 run.App.GameIP = "127.0.0.1:1/S/";
                 AppConfig.Instance.StartCoroutine(AppConfig.Instance.LoadConfigData());
                 run.Settle();
                 Assert.Equal("old", File.ReadAllText(file));
                 Assert.Contains(Engine.Errors, e => e.StartsWith("LoadingClientConfig Failed"));
-                run.App.GameIP = run.Address;
-                AppConfig.Instance.StartCoroutine(AppConfig.Instance.LoadConfigData());
-                run.Settle();
-                byte[] served = File.ReadAllBytes(Path.Combine(AppContext.BaseDirectory, "public", "config.eph"));
-                Assert.Equal(served, File.ReadAllBytes(file));
-                Dictionary<string, string> ini = AppConfig.Instance.ParseIni(File.ReadAllBytes(file));
+                Dictionary<string, string> ini = AppConfig.Instance.ParseIni(served);
                 Assert.Equal(6, ini.Count);
                 Assert.Equal("代理管理", ini["name"]);
             }

@@ -104,14 +104,15 @@ namespace App.Tests
         [Fact]
         public void ChartAxisRoundsTheLargestCountUpToAMultipleOfFive()
         {
-            // 26 users: 6 were created 3 days ago, so the axis top is 10; no users: all zero.
-            foreach (var c in new[] { new { Users = 26, Axis = "2 5 7 10", Top = 6 }, new { Users = 0, Axis = "0 0 0 0", Top = 0 } })
+            // 26 users: 6 were created 3 days ago, so the axis top is 10 and 6 stands at 6/10 of
+            // its 280; no users: all zero.
+            foreach (var c in new[] { new { Users = 26, Axis = "2 5 7 10", Top = 6, Height = 168f }, new { Users = 0, Axis = "0 0 0 0", Top = 0, Height = 0f } })
             {
                 using (AppRun run = new AppRun(AppRun.Data(c.Users), signIn: true))
                 {
                     Assert.Equal(c.Axis, string.Join(" ", Enumerable.Range(1, 4).Select(i => run.Text("Chart/Axis" + i))));
                     Assert.Equal(c.Top.ToString(), run.Text("Chart/Point4/Value"));
-                    Assert.Equal(c.Top == 0 ? 0f : 280f, run.Host.Find("Chart/Point4").transform.localPosition.y, 2);
+                    Assert.Equal(c.Height, run.Host.Find("Chart/Point4").transform.localPosition.y, 2);
                 }
             }
         }
