@@ -36,6 +36,21 @@ namespace E
             // sign-in opens every tab afresh, as the first one did.
             GUIFrontUIManager.Instance.CloseUI<UICtrlIndexPanel>(false);
             GUIFrontUIManager.Instance.CloseUI<UICtrlMyMessagePanel>(false);
+            GUIFrontUIManager.Instance.CloseUI<UICtrlUserDetailsPanel>(false);
+            GUIFrontUIManager.Instance.CloseUI<UICtrlUserCommissionDetailsPanel>(false);
+            // The search screens' own Return resets their forms and search flags.
+            if (GUIManager.Instance.GetUI<UICtrlSearchDetailsResultPanel>() != null)
+            {
+                GUIManager.Instance.GetUI<UICtrlSearchDetailsResultPanel>().OnReturnClickHandler();
+            }
+            if (GUIManager.Instance.GetUI<UICtrlSearchUserDetailsPanel>() != null)
+            {
+                GUIManager.Instance.GetUI<UICtrlSearchUserDetailsPanel>().OnReturnClickHandler();
+            }
+            if (GUIManager.Instance.GetUI<UICtrlSearchCommissionDetail>() != null)
+            {
+                GUIManager.Instance.GetUI<UICtrlSearchCommissionDetail>().OnReturnClickHandler();
+            }
             if (CommissionManager.Instance != null)
             {
                 CommissionManager.Instance.isSearch = false;

@@ -58,6 +58,11 @@ namespace App.Tests
             {
                 run.Do("click ManageButton", "click CommisionButton", "click MessageButton", "click UserButton");
                 Assert.Equal("5", run.Text("Chart/Point7/Value"));
+                // Screens left open: a user search, its result and a user's details; a typed commission search.
+                run.Do("click ManageButton", "click UIViewOtherUserPanel/BtnSearch", "type UIViewSearchUserDetailsPanel/UserAccount u0",
+                    "click UIViewSearchUserDetailsPanel/BtnSearch");
+                run.Do("click UIViewSearchDetailsResultPanel/ScrollView/Items/UIViewItemOtherUserList#2");
+                run.Do("click CommisionButton", "click UIViewCommissionPanel/BtnSearch", "type UIViewSearchCommissiomDetail/UserAccount u0");
                 string screen = run.Do("click InformationButton", "click BtnSet", "click BtnLogout");
                 Assert.Contains("UIViewLogin/BtnLogin [button]", screen);
                 Assert.DoesNotContain("UIViewMainTag", screen);
@@ -72,8 +77,15 @@ namespace App.Tests
                 Assert.Contains("UIViewMainTag/InformationButton [button]", screen);
                 Assert.True(run.ServerLog.ToString().Split("cis.action").Length > charts);
                 Assert.Equal("1", run.Text("Chart/Point7/Value"));
-                Assert.Contains("UIViewOtherUserPanel Title=\"用户管理\" MyUserNum=\"共有用户1人", run.Do("click ManageButton"));
-                Assert.Contains("UIViewCommissionPanel Title=\"佣金管理\" UserMsg=\"有效交易共1笔 总佣金：7.00元\"", run.Do("click CommisionButton"));
+                screen = run.Do("click ManageButton");
+                Assert.Contains("UIViewOtherUserPanel Title=\"用户管理\" MyUserNum=\"共有用户1人", screen);
+                Assert.DoesNotContain("UIViewUserDetailsPanel", screen);
+                Assert.DoesNotContain("UIViewManageManager/UIViewSearch", screen);
+                Assert.False(ManageManager.Instance.IsSearch);
+                Assert.Contains("UIViewSearchUserDetailsPanel/UserAccount input=\"\"", run.Do("click UIViewOtherUserPanel/BtnSearch"));
+                screen = run.Do("click CommisionButton");
+                Assert.Contains("UIViewCommissionPanel Title=\"佣金管理\" UserMsg=\"有效交易共1笔 总佣金：7.00元\"", screen);
+                Assert.Contains("UIViewSearchCommissiomDetail/UserAccount input=\"\"", run.Do("click UIViewCommissionPanel/BtnSearch"));
                 Assert.Equal(new[] { "MessageId=\"99\" MessageTitle=\"老板\"" }, CommissionAndMessageTests.Rows(run.Do("click MessageButton"), "UIViewMyMessageList"));
                 Assert.Contains("UserAccount=\"boss\"", run.Do("click InformationButton"));
             }
