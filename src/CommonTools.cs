@@ -253,18 +253,18 @@ public class CommonTools
         if (Math.Abs(num) >= 100000000)
         {
             // Substring(1,3) keeps the point and two digits of the fraction; the fraction is cut,
-            // not rounded.
-            return ((num * 1.0f / 100000000.0f) - Math.Truncate(num * 1.0f / 100000000.0f)).ToString("0.0000000").Substring(1, 3) + "亿";
+            // not rounded. The sign stays with GetTRUNC, so the fraction is taken as positive.
+            return Math.Abs((num * 1.0f / 100000000.0f) - Math.Truncate(num * 1.0f / 100000000.0f)).ToString("0.0000000").Substring(1, 3) + "亿";
         }
         else if (Math.Abs(num) >= 100000 && Math.Abs(num) < 100000000)
         {
-            return ((num * 1.0f / 10000.0f) - Math.Truncate(num * 1.0f / 10000.0f)).ToString("0.0000000").Substring(1, 3) + "万";
+            return Math.Abs((num * 1.0f / 10000.0f) - Math.Truncate(num * 1.0f / 10000.0f)).ToString("0.0000000").Substring(1, 3) + "万";
         }
         else if (Math.Abs(num) < 100000)
         {
             // The fraction is rounded to two places, then padded to two digits. Example: 0.5 gives
             // "0.5", which becomes ".50"; 0 gives "0", which becomes ".00".
-            string s = Math.Round(num - Math.Truncate(num), 2).ToString();
+            string s = Math.Round(Math.Abs(num - Math.Truncate(num)), 2).ToString();
             if (s.Length == 1 || s.Length == 2)
                 s = ".00";
             else if (s.Length == 3)

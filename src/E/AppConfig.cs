@@ -15,7 +15,7 @@ namespace E
 
         private static AppConfig _instance;
 
-        string path = Application.persistentDataPath + "/" + "Config/config.eph";
+        string path;
         private AppConfig() { }
         public static AppConfig Instance { get { return _instance; } }
 
@@ -25,6 +25,8 @@ namespace E
         void Awake()
         {
             _instance = this;
+            // Unity gives persistentDataPath only after construction, so it is read here.
+            path = Application.persistentDataPath + "/" + "Config/config.eph";
         }
 
         /// <summary>
@@ -40,12 +42,14 @@ namespace E
             if (!string.IsNullOrEmpty(data.error))
             {
                 Debug.LogError(string.Format("LoadingClientConfig Failed:{0}", data.error));
+                data.Dispose();
                 yield break;
 
             }
             // File.WriteAllBytes does not create folders: the Config folder is made first.
             Directory.CreateDirectory(Path.GetDirectoryName(path));
             File.WriteAllBytes(path, data.bytes);
+            data.Dispose();
 
         }
 
@@ -67,7 +71,7 @@ namespace E
                     String line = sr.ReadLine();
                     while (line != null)
                     {
-                        if (line.Substring(0, 1) == "[")
+                        if (line.StartsWith("["))
                         {
                             while ((line = sr.ReadLine()) != null)
                             {

@@ -107,9 +107,9 @@ namespace E
 
         public void UpdateMyCommissionList(PK_SC_GetCommission msg)
         {
-            // A null or empty page leaves the list, totals and hasMore unchanged and broadcasts
-            // nothing.
-            if (msg.list == null || msg.list.Count == 0)
+            // A null page leaves the list, totals and hasMore unchanged and broadcasts nothing. An
+            // empty one is shown, but a search with no match stays on its form.
+            if (msg.list == null)
             {
                 return;
             }
@@ -155,7 +155,8 @@ namespace E
             // result screen.
             if (CommissionManager.Instance.isSearch)
             {
-                CommissionManager.Instance.OpenSearchCommissionResultDetail();
+                if (msg.list.Count > 0)
+                    CommissionManager.Instance.OpenSearchCommissionResultDetail();
                 Messenger.Broadcast("UpdateSearchCommissionItem");
             }
             else

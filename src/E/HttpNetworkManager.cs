@@ -122,11 +122,11 @@ namespace E
         {
             WWWForm form = new WWWForm();
             // This needs the "字段" entry to exist. uid and phonetype supply it whenever the '?'
-            // split yields two parts.
+            // split yields two parts. Encode escapes free text, so it is unescaped here.
             int count = dic["字段"].Count;
             for (int i = 0; i < count; i++)
             {
-                form.AddField(dic["字段"][i], dic["值"][i]);
+                form.AddField(dic["字段"][i], Uri.UnescapeDataString(dic["值"][i]));
             }
             WWW data = new WWW(url, form);
             yield return data;
@@ -161,6 +161,7 @@ namespace E
                     }
                 }
             }
+            data.Dispose();
 
             // Runs after failures too, so callers' callbacks, such as ending a loading spinner,
             // always fire.
@@ -214,6 +215,7 @@ namespace E
                     }
                 }
             }
+            data.Dispose();
 
             if (request != null && request.MsgBackAction != null)
             {
@@ -247,6 +249,7 @@ namespace E
                 }
 
             }
+            data.Dispose();
 
 
         }
@@ -281,7 +284,7 @@ namespace E
                 }
                 else
                 {
-                    HandlerOneMessage(jd);
+                    return HandlerOneMessage(jd);
                 }
                                 return true;
             }
@@ -300,8 +303,8 @@ namespace E
         bool HandlerOneMessage(LitJson.JsonData data)
         {
             LitJson.JsonData msgIdData = data["protocolId"];
-            // Only an integer protocolId is dispatched. HandleResponseMsg ignores this return
-            // value.
+            // Only an integer protocolId is dispatched. For a single message, false hands the reply
+            // to the request's Decode; an array ignores it.
             if (msgIdData.IsInt)
             {
                 int msgId = int.Parse(msgIdData.ToString());

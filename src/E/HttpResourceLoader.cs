@@ -126,8 +126,9 @@ namespace E
                 else if (_www.isDone)
                 {                   
                     // An error or a missing texture fails this attempt. Whether to retry is
-                    // decided below in the same call.
-                    if (_www.error != null || _www.texture == null)
+                    // decided below in the same call. Each read of WWW.texture makes a new
+                    // texture, so it is read once.
+                    if (_www.error != null || (_texture = _www.texture) == null)
                     {
                        _loadingState = LoadingState.LoadedFailed;
                     }
@@ -175,10 +176,10 @@ namespace E
             {
                 OnLoadingComplete();
             }
-            else if (_loadingState == LoadingState.LoadedFailed || (Time.realtimeSinceStartup - _startTime) > 600f)
+            else if (_loadingState == LoadingState.LoadedFailed || (_loadingState == LoadingState.Loading && (Time.realtimeSinceStartup - _startTime) > 600f))
             {
-                // More than 2 retries left restarts at once. 1 or 2 left waits in TryLoadingAgain.
-                // None left reports failure.
+                // An attempt still loading after 600 s fails too. More than 2 retries left
+                // restarts at once. 1 or 2 left waits in TryLoadingAgain. None left reports failure.
                 if (_retryTimes <= 0)
                 {
                     OnLoadingFailed();

@@ -61,15 +61,15 @@ namespace E
         /// <param name="msg"></param>
         public void UpdateMyOtherUserList(PK_SC_GetMyOtherUser msg)
         {
-            // An empty or missing page returns early, so hasMore and the item broadcast are not
-            // updated; the scroll views keep their previous state.
-            if (msg.list == null || msg.list.Count == 0)
+            // A missing page returns early. An empty one still sets hasMore and is broadcast, so
+            // the lists show it, but a search with no match opens no result panel.
+            if (msg.list == null)
             {
                 return;
             }
             if (msg.upOrDown)
             {
-                // Once set, IsInSetUp is never reset anywhere in this class.
+                // Once set, IsInSetUp is reset only by Clear.
                 IsInSetUp = true;
             }
             List<IUserInfo> OtherUserList = _myOtherUserList;
@@ -102,7 +102,7 @@ namespace E
             }
             // Set by the search panel, so a page received during a search also opens the result
             // panel.
-            if (ManageManager.Instance.IsSearch)
+            if (ManageManager.Instance.IsSearch && msg.list.Count > 0)
             {
                 GUIFrontUIManager.Instance.OpenUI<UICtrlSearchDetailsResultPanel>();
             }         

@@ -19,18 +19,19 @@ namespace E
         }
 
         /// <summary>
-        /// Keys are written in a fixed order and values appended as they are. A null string yields
-        /// an empty value such as "ua=&amp;un=". id and num are always sent, 0 included.
+        /// Keys are written in a fixed order; the typed account, name and phone are escaped, the
+        /// other values appended as they are. A null string yields an empty value such as
+        /// "begin=&amp;end=". id and num are always sent, 0 included.
         /// </summary>
         public override string Encode()
         {
             StringBuilder sendMessage = new StringBuilder();
             sendMessage.Append("ua=");
-            sendMessage.Append(userAccount);
+            sendMessage.Append(System.Uri.EscapeDataString(userAccount));
             sendMessage.Append("&un=");
-            sendMessage.Append(userName);
+            sendMessage.Append(System.Uri.EscapeDataString(userName));
             sendMessage.Append("&up=");
-            sendMessage.Append(userPhone);
+            sendMessage.Append(System.Uri.EscapeDataString(userPhone));
             sendMessage.Append("&begin=");
             sendMessage.Append(startTime);
             sendMessage.Append("&end=");

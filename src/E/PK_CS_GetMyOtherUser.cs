@@ -21,17 +21,18 @@ namespace E
 
         /// <summary>
         /// Same layout as PK_CS_GetCommission, but the review, sign and grade filters are ints
-        /// under us, ss and ut. An unset filter goes out as 0, not empty.
+        /// under us, ss and ut. An unset filter goes out as 0, not empty. The typed account, name
+        /// and phone are escaped.
         /// </summary>
         public override string Encode()
         {
             StringBuilder sendMessage = new StringBuilder();
             sendMessage.Append("ua=");
-            sendMessage.Append(UserAccount);
+            sendMessage.Append(System.Uri.EscapeDataString(UserAccount));
             sendMessage.Append("&un=");
-            sendMessage.Append(UserName);
+            sendMessage.Append(System.Uri.EscapeDataString(UserName));
             sendMessage.Append("&up=");
-            sendMessage.Append(UserPhone);
+            sendMessage.Append(System.Uri.EscapeDataString(UserPhone));
             sendMessage.Append("&begin=");
             sendMessage.Append(startTime);
             sendMessage.Append("&end=");

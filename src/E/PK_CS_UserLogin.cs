@@ -15,16 +15,17 @@ namespace E
 
         /// <summary>
         /// Sent in the order systemid, username, password. mima is written under the password key.
+        /// The values are escaped, since SendHttpRequest splits the fields on '?', '&amp;' and '='.
         /// </summary>
         public override string Encode()
         {
             StringBuilder sendMessage = new StringBuilder();
             sendMessage.Append("systemid=");
-            sendMessage.Append(sysId);
+            sendMessage.Append(System.Uri.EscapeDataString(sysId));
             sendMessage.Append("&username=");
-            sendMessage.Append(account);
+            sendMessage.Append(System.Uri.EscapeDataString(account));
             sendMessage.Append("&password=");
-            sendMessage.Append(mima);
+            sendMessage.Append(System.Uri.EscapeDataString(mima));
             return sendMessage.ToString();
         }
     }

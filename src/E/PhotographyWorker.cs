@@ -84,7 +84,7 @@ namespace E
 
         /// <summary>
         /// Works with no texture present. The camera is detached from the texture before the
-        /// texture is released.
+        /// texture is released and destroyed.
         /// </summary>
         public void ReleaseTexture()
         {
@@ -95,6 +95,7 @@ namespace E
             if (_targetTexture != null)
             {
                 _targetTexture.Release();
+                Object.Destroy(_targetTexture);
             }
             _targetTexture = null;
         }

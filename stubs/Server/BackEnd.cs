@@ -206,8 +206,7 @@ namespace Server
                     _sessions.Remove(uid);
                     return Reply(9);
                 case "proposal.action":
-                    // The app sends the text escaped.
-                    string text = Uri.UnescapeDataString(Get(f, "content"));
+                    string text = Get(f, "content");
                     Proposals.Add(text);
                     Log?.WriteLine("proposal from " + FindUser(me).Account + ": " + text);
                     return null;

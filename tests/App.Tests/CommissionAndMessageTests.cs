@@ -43,6 +43,13 @@ namespace App.Tests
                 // The reloaded list can get its next page again.
                 Assert.Equal(25, Rows(run.Do("drag " + List + " up 100"), "UIViewItemCommission").Length);
             }
+            // An account with no commissions: the list shows the empty page.
+            using (AppRun run = new AppRun(Regex.Replace(AppRun.Data(), "\"commissions\":\\[.*?\\]", "\"commissions\":[]"), signIn: true))
+            {
+                string screen = run.Do("click CommisionButton");
+                Assert.Equal("有效交易共0笔 总佣金：0.00元", run.Text("UIViewCommissionPanel/UserMsg"));
+                Assert.Empty(Rows(screen, "UIViewItemCommission"));
+            }
         }
 
         [Fact]

@@ -85,6 +85,8 @@ namespace App.Tests
             for (int i = 0; i < nums.Length; i++)
                 Assert.Equal(pairs[i], GetTRUNC(nums[i]) + GetFRACPART(nums[i]));
             Assert.Equal(string.Empty, GetTRUNC(double.NaN) + GetFRACPART(double.NaN));
+            // A loss keeps its sign in front and its fraction after the point.
+            Assert.Equal(new[] { "-2.50亿", "-12.34万", "-7.25" }, Array.ConvertAll(new[] { -250000000, -123456, -7.25 }, n => GetTRUNC(n) + GetFRACPART(n)));
         }
 
         [Fact]
@@ -218,7 +220,8 @@ namespace App.Tests
             Func<string, Dictionary<string, string>> parse = text => config.ParseIni(System.Text.Encoding.UTF8.GetBytes(text));
             Dictionary<string, string> ini = parse("k0=before\n[a]\n; note\nk1 = x=y\nk1=again\nk2=lost\n[b]\nk3=v3\nnoequals\nk4=lost\n[c]\n\nk5=v5\n[d]\nk6=v6");
             Assert.Equal("[k1, x=y] [k3, v3] [k5, v5] [k6, v6]", string.Join(" ", ini));
-            Assert.Empty(parse("\n[a]\nk=v"));
+            // Blank lines before the first header and after a section ended early are skipped.
+            Assert.Equal("[k, v]", string.Join(" ", parse("\n[a]\nnoequals\n\n[b]\nk=v")));
         }
 
         [Fact]

@@ -20,9 +20,10 @@ namespace App.Tests
         [Fact]
         public void SignInOpensTheUserTab()
         {
-            using (AppRun run = new AppRun())
+            // The password holds the characters that split or change a form's fields.
+            using (AppRun run = new AppRun(AppRun.Data().Replace("\"123456\",\"name\"", "\"1&2=3+4 %?\",\"name\"")))
             {
-                string screen = run.Do("type Team demo", "type User agent", "type Password 123456", "click BtnLogin");
+                string screen = run.Do("type Team demo", "type User agent", "type Password 1&2=3+4 %?", "click BtnLogin");
                 Assert.DoesNotContain("UIViewLogin", screen);
                 Assert.Contains("UIViewMainTag/UserButton [disabled]", screen);
                 Assert.Contains("UIViewMainTag/UserButton/UserSprite sprite=zhuye2", screen);
@@ -180,11 +181,14 @@ namespace App.Tests
                 data.SendGetMoreOtherUser();
                 run.Settle();
                 Assert.Equal(Enumerable.Range(3, 25), data.MyOtherUserList.Select(u => u.uid));
-                data.UpdateMyOtherUserList(Page(false, new E.IUserInfo { uid = 5, userAccount = "u005", userName = "改名" }));
+                E.PK_SC_GetMyOtherUser renamed = Page(false, new E.IUserInfo { uid = 5, userAccount = "u005", userName = "改名" });
+                renamed.hasMore = true;
+                data.UpdateMyOtherUserList(renamed);
                 Assert.Equal(25, data.MyOtherUserList.Count);
                 Assert.Contains("UIViewItemOtherUserList#3 [button] UserId=\"3\" UserAccount=\"u005\" UserName=\"改名\"", run.Do());
-                data.UpdateMyOtherUserList(Page(true)); // an empty page keeps the list
+                data.UpdateMyOtherUserList(Page(true)); // an empty page keeps the list and ends paging
                 Assert.Equal(25, data.MyOtherUserList.Count);
+                Assert.False(data.MyOtherUserMore);
                 data.UpdateMyOtherUserList(Page(true, new E.IUserInfo { uid = 9 }, new E.IUserInfo { uid = 4 }));
                 Assert.Equal(new[] { 9, 4 }, data.MyOtherUserList.Select(u => u.uid));
                 data.SendGetMoreOtherUser();
@@ -247,8 +251,12 @@ namespace App.Tests
                 string screen = run.Do("click Bg", "type " + Search + "UserAccount u0", "type " + Search + "StartTime " + Day(-1), "type " + Search + "Signed 已签约", "click BtnClear");
                 Assert.Contains(Search + "UserAccount input=\"\"", screen);
                 Assert.Contains("StartTime=\"\" EndTime=\"\" Reviewed=\"全部\" Signed=\"全部\" UserGrade=\"全部\"", screen);
-                // A search with no match opens nothing, and Return leaves no search flag behind.
-                Assert.DoesNotContain(Result, run.Do("type " + Search + "UserAccount zzz", "click " + Search + "BtnSearch"));
+                // A search with no match opens nothing, the list under it shows the empty result,
+                // and Return leaves no search flag behind.
+                screen = run.Do("type " + Search + "UserAccount zzz", "click " + Search + "BtnSearch");
+                Assert.DoesNotContain(Result, screen);
+                Assert.Empty(Rows(screen, "UIViewOtherUserPanel/"));
+                Assert.Equal("共有用户0人 一级代理0 二级代理0人", run.Text("UIViewOtherUserPanel/MyUserNum"));
                 Assert.DoesNotContain(Result, run.Do("click " + Search + "BtnReturn", "drag UIViewOtherUserPanel/ScrollView down 100"));
             }
         }
