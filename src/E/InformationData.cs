@@ -32,10 +32,8 @@ namespace E
         {
             GUIManager.Instance.CloseUI<InformationManager>(false);
             GUIManager.Instance.CloseUI<UICtrlMainTag>(false);
-            // The tabs' sub-screens close and the data holders forget the account, so the next
+            // The screens over the tabs close and the data holders forget the account, so the next
             // sign-in opens every tab afresh, as the first one did.
-            GUIFrontUIManager.Instance.CloseUI<UICtrlIndexPanel>(false);
-            GUIFrontUIManager.Instance.CloseUI<UICtrlMyMessagePanel>(false);
             GUIFrontUIManager.Instance.CloseUI<UICtrlUserDetailsPanel>(false);
             GUIFrontUIManager.Instance.CloseUI<UICtrlUserCommissionDetailsPanel>(false);
             // The search screens' own Return resets their forms and search flags.

@@ -27,9 +27,9 @@ namespace E
         //我收到的消息
         public void UpdateMyMessage(PK_SC_GetMyMessageList msg)
         {
-            // An empty or missing page leaves the list, the more flag and listeners untouched, so
-            // no broadcast is sent.
-            if(msg.list == null || msg.list.Count == 0)
+            // A missing page leaves the list, the more flag and listeners untouched. An empty one
+            // keeps the list but sets the more flag and is broadcast, so a reopened list shows it.
+            if(msg.list == null)
                 return;
             // An upOrDown page replaces the list and marks the next view rebuild as a fresh layout
             // from the top.
@@ -60,7 +60,7 @@ namespace E
                     list.Add(item);
                 }
             }
-            // The more flag follows only the latest non-empty page.
+            // The more flag follows the latest page.
             this._myMessageMore = msg.hasmore;
             Messenger.Broadcast("UpdateMyMessageItem");
         }

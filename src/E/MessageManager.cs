@@ -47,6 +47,8 @@ namespace E
         {
             if(!base.Close(ignoreAnim))
                 return false;
+            // The sub-panel closes with its host, so it does not stay open by itself.
+            CloseSubPanel(_curPanel);
             return true;
         }
 

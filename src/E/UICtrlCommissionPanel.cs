@@ -136,6 +136,8 @@ namespace E
                 // -100, -200.
                 pos = pos + Vector3.down * uictrlCommissionMaster.Height;
             }
+            // Every page, the first and a reload too, tells whether there are more.
+            UpdateHasMore();
 
         }
 

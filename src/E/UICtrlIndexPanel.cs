@@ -66,7 +66,8 @@ namespace E
             {
                 _cachedView.texture.gameObject.SetActive(true);
             }, null, false);
-            if(_indexChartInfolist.Count == 0)
+            // The chart draws seven days; with fewer it is left as it was.
+            if(_indexChartInfolist.Count < 7)
                 return;
             //每天的总值
             List<int> _dayCount = new List<int>();

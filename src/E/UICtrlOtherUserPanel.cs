@@ -85,6 +85,8 @@ namespace E
                 // Rows stack downward from the item root, each Height below the one before.
                 vec3 = vec3 + Vector3.down * _OtherUserItem.Height;
             }
+            // Every page, the first and a reload too, tells whether there are more.
+            UpdateHasMore();
         }
 
         private void UpdateHasMore()

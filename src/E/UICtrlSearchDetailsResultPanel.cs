@@ -77,6 +77,7 @@ namespace E
                 _OtherUserItem.Data = _OtherUser[i];
                 vec3 = vec3 + Vector3.down * _OtherUserItem.Height;
             }
+            UpdateHasMore();
         }
 
         private void UpdateHasMore()

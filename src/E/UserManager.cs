@@ -35,8 +35,7 @@ namespace E
         {
             if(!base.Open(value, ignoreAnim))
                 return false;
-            // Resetting to None lets ChangePanel open the dashboard again after a log out closed
-            // it; while it is still open, opening it does nothing.
+            // Resetting to None lets ChangePanel open the dashboard again, which Close closed.
             _curPanel = IUserPanel.None;
             ChangePanel(IUserPanel.Index);
             return true;
@@ -46,6 +45,8 @@ namespace E
         {
             if(!base.Close(ignoreAnim))
                 return false;
+            // The dashboard closes with its host, so it does not stay open by itself.
+            CloseSubPanel(_curPanel);
             return true;
         }
 

@@ -49,6 +49,7 @@ namespace App.Tests
                 string screen = run.Do("click CommisionButton");
                 Assert.Equal("有效交易共0笔 总佣金：0.00元", run.Text("UIViewCommissionPanel/UserMsg"));
                 Assert.Empty(Rows(screen, "UIViewItemCommission"));
+                Assert.Contains(List + " scroll y=100 end", run.Do("drag " + List + " up 100"));
             }
         }
 
@@ -165,6 +166,15 @@ namespace App.Tests
                 Assert.Contains(view + " scroll y=0 more", screen);
                 run.Do("drag " + view + " up 500");
                 Assert.Equal(Enumerable.Range(1, 15), Placed(run));
+
+                // Leaving the tab closes the list: it opens again at the top, with every message
+                // held, the last page included.
+                for (int i = 0; i < 3; i++)
+                    run.Do("drag " + view + " up 500");
+                Assert.Equal(34, run.App.MessageData.MyMessageList.Count);
+                screen = run.Do("click InformationButton", "click MessageButton");
+                Assert.Contains(view + " scroll y=0 end", screen);
+                Assert.Equal(Enumerable.Range(1, 15), Placed(run));
             }
         }
 
@@ -189,9 +199,9 @@ namespace App.Tests
             data.UpdateMyMessage(Page(false, false, 2, 3));
             Assert.Equal(new[] { "1", "2*", "3*" }, data.MyMessageList.Select(m => m.title));
             Assert.False(data.MyMessageMore);
-            data.UpdateMyMessage(Page(true, true));
+            data.UpdateMyMessage(Page(true, true)); // an empty page keeps the list, its flag counts
             Assert.Equal(3, data.MyMessageList.Count);
-            Assert.False(data.MyMessageMore);
+            Assert.True(data.MyMessageMore);
             data.UpdateMyMessage(Page(true, true, 5));
             Assert.Equal("5", data.MyMessageList.Single().title);
         }

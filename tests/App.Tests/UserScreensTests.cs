@@ -114,6 +114,10 @@ namespace App.Tests
                     Assert.Equal(c.Axis, string.Join(" ", Enumerable.Range(1, 4).Select(i => run.Text("Chart/Axis" + i))));
                     Assert.Equal(c.Top.ToString(), run.Text("Chart/Point4/Value"));
                     Assert.Equal(c.Height, run.Host.Find("Chart/Point4").transform.localPosition.y, 2);
+                    // A reply of fewer than seven days leaves the chart as it was.
+                    E.PK_SC_GetIndexChart part = new E.PK_SC_GetIndexChart { infoList = new List<E.IndexChart> { new E.IndexChart { count = 9 } } };
+                    run.App.ManageData.UpdateIndexChartInfo(part);
+                    Assert.Equal(c.Axis, string.Join(" ", Enumerable.Range(1, 4).Select(i => run.Text("Chart/Axis" + i))));
                 }
             }
         }
@@ -146,6 +150,9 @@ namespace App.Tests
                     Assert.Contains(before[0].Split('/')[0] + " [button]", screen);
                     Assert.Throws<InvalidOperationException>(() => run.Do("click " + button));
                 }
+                // A tab's sub-screen closes with it.
+                run.Do("click ManageButton");
+                Assert.False(E.GUIManager.Instance.GetUI<E.UICtrlIndexPanel>().IsOpen);
             }
         }
 
@@ -215,7 +222,7 @@ namespace App.Tests
                 // Pull down reloads the first page of the same search.
                 screen = run.Do("drag " + Result + "ScrollView down 100");
                 Assert.Equal(new[] { "u010", "u022", "u026" }, Rows(screen, Result));
-                Assert.Contains(Result + "ScrollView scroll y=0 more state=Idle", screen);
+                Assert.Contains(Result + "ScrollView scroll y=0 end state=Idle", screen);
                 Assert.Equal("共有用户3人 一级代理3 二级代理0人", run.Text(Result + "MyUserNum"));
                 screen = run.Do("click " + Result + "BtnReturn");
                 Assert.DoesNotContain(Result, screen);

@@ -26,12 +26,8 @@ public class UIScrollView : MonoBehaviour
         mCalculatedBounds = false;
     }
 
-    /// <summary>
-    /// A refreshed list starts again: getting more is allowed until it says there is no more.
-    /// </summary>
     public void CallBackAfterRecvRefreshData()
     {
-        CanDragToGetMore = true;
         DragToRefresh.State = "Idle";
     }
 
