@@ -125,10 +125,10 @@ namespace E
                 }
                 else if (_www.isDone)
                 {                   
-                    // An error or a missing texture fails this attempt. Whether to retry is
+                    // An error, or a missing texture below, fails this attempt. Whether to retry is
                     // decided below in the same call. Each read of WWW.texture makes a new
-                    // texture, so it is read once.
-                    if (_www.error != null || (_texture = _www.texture) == null)
+                    // texture, so it is read once, below.
+                    if (_www.error != null)
                     {
                        _loadingState = LoadingState.LoadedFailed;
                     }
