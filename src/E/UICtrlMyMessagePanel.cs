@@ -188,7 +188,7 @@ namespace E
             // bound to the preceding message.
             _myMessagePool.Remove(_bottomTradeItem);
             _myMessagePool.Insert(0,_bottomTradeItem);
-            pos += Vector3.up *(float)_bottomTradeItem.Height;
+            pos += Vector3.up * _bottomTradeItem.Height;
             _bottomTradeItem.Data = itemlist[itemlist.IndexOf(_topTradeItem.Data) - 1];
             _bottomTradeItem.UITrans.localPosition = new Vector3(0, _topTradeItem.UITrans.localPosition.y + _bottomTradeItem.Height);
             // Marks the scroll bounds for recalculation after rows moved.

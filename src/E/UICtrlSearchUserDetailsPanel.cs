@@ -39,7 +39,7 @@ namespace E
         public override void Update()
         {
             base.Update();
-            if (!(bool)_uiPanel || !_isOpen) { return; }
+            if (!_uiPanel || !_isOpen) { return; }
         }
 
         public void OnChaXunClickHandler()
@@ -142,7 +142,7 @@ namespace E
         {
             // Resets the fields to their defaults before closing, so the next open starts blank,
             // and clears the search flag, as the result panel's return does.
-            if (!(bool)_uiPanel || !_isOpen) { return; }
+            if (!_uiPanel || !_isOpen) { return; }
             ManageManager.Instance.IsSearch = false;
             _cachedView.UserAccount.value = string.Empty;
 
@@ -164,7 +164,7 @@ namespace E
 
         public void OnStartTimeClickHandler()
         {
-            if (!(bool)_uiPanel || !_isOpen) { return; }
+            if (!_uiPanel || !_isOpen) { return; }
             // Remembers which field the calendar should fill when the "CreateTime" broadcast comes
             // back.
             IsStartTime = true;
@@ -173,13 +173,13 @@ namespace E
 
         public void OnEndTimeClickHandler()
         {
-            if (!(bool)_uiPanel || !_isOpen) { return; }
+            if (!_uiPanel || !_isOpen) { return; }
             IsStartTime = false;
             GUIFrontUIManager.Instance.OpenUI<UICtrlCalendarPanel>();
         }
         public void CreateTime(string str)
         {
-            if (!(bool)_uiPanel || !_isOpen) { return; }
+            if (!_uiPanel || !_isOpen) { return; }
             if (IsStartTime)
             {
                 _cachedView.startTime.text = str;

@@ -49,7 +49,7 @@ namespace E
         public override void Update()
         {
             base.Update();
-            if (!(bool)_uiPanel || !_isOpen) { return; }
+            if (!_uiPanel || !_isOpen) { return; }
 
         }
 

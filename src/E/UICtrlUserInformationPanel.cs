@@ -54,7 +54,7 @@ namespace E
         public override void Update()
         {
             base.Update();
-            if (!(bool)_uiPanel || !_isOpen) { return; }
+            if (!_uiPanel || !_isOpen) { return; }
 
         }
 
