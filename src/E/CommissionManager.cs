@@ -100,7 +100,6 @@ namespace E
 
         private void OpenSubPanel(CommissionPanel panel)
         {
-            bool showBlackBack = _currentUIState != EUIState.Normal;
             switch (panel)
             {
                 case (CommissionPanel.Commission):

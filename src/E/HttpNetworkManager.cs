@@ -67,7 +67,7 @@ namespace E
             if (itmes.Length == 2)
             {
                 string[] keyAndValue = itmes[1].Split(new char[] { '&' });
-                int count = keyAndValue.Length; ;
+                int count = keyAndValue.Length;
                 for (int i = 0; i < count; i++)
                 {
                     string[] attrAndValue = keyAndValue[i].Split(new char[] { '=' });

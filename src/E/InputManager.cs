@@ -18,19 +18,11 @@ namespace E
         public static InputManager Instance
         {
             get {
-                InputManager instance;
-
                 if (_instance == null)
                 {
-                    instance = new InputManager();
-                    _instance = instance;
+                    _instance = new InputManager();
                 }
-                else
-                {
-                    instance = _instance;
-                }
-
-                return instance;
+                return _instance;
             }
         }
 

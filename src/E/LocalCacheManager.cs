@@ -78,8 +78,7 @@ namespace E
             // missing file.
             try
             {
-                string value = jsonObj[key].ToString();
-                return value;
+                return jsonObj[key].ToString();
             }
             catch (Exception)
             {

@@ -10,8 +10,7 @@ namespace E
         public override void DecodeJson(JsonData res)
         {
             // The profile is nested under ru and decoded with the same keys as user list entries.
-            JsonData temp = res["ru"];
-            info.DecodeJson(temp);
+            info.DecodeJson(res["ru"]);
         }
 
         public override void ProcessMsg()

@@ -171,8 +171,7 @@ namespace E
             {
                 return null;
             }
-            AssetLoader loader = _assetManager.LoadFromCacheOrDownload(url, true);
-            return loader;
+            return _assetManager.LoadFromCacheOrDownload(url, true);
         }
 
         public void Update()

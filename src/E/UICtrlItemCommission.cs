@@ -41,9 +41,7 @@ namespace E
                 if (_data == null)
                     return 100;
 
-                int height = 100;
-
-                return height;
+                return 100;
             }
         }
 

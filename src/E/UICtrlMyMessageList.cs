@@ -30,10 +30,7 @@ namespace E
                 if(_data == null)
                     return 100;
                 else
-                {
-                    int height = 100;
-                    return height;
-                }
+                    return 100;
             }
         }
         
