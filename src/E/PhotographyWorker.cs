@@ -42,7 +42,7 @@ namespace E
             _camera.depth = -1;
             _camera.clearFlags = CameraClearFlags.SolidColor;
             _camera.backgroundColor = Color.white;
-            _camera.cullingMask = 512;
+            _camera.cullingMask = 1 << (int)SceneLayer.GUI2DEffect;
             _camera.orthographicSize = 1;
             _camera.orthographic = true;
             _camera.nearClipPlane = -2;

@@ -110,7 +110,7 @@ namespace E
                 // Each line segment spans 80 units across; its angle comes from the height
                 // difference to the next point, e.g. a rise of 80 gives 45 degrees and length 114.
                 float height = (_indexChartInfolist[i].count/Posi) - (_indexChartInfolist[i + 1].count/Posi);
-                float tan = Mathf.Atan2(height, width) * 57.29578f;
+                float tan = Mathf.Atan2(height, width) * Mathf.Rad2Deg;
                 float hypotenuse = Mathf.Sqrt(Mathf.Pow(height,2f) + Mathf.Pow(width,2f)) + 1;
                 if (hypotenuse < 0f)
                     hypotenuse = 0f;

@@ -157,6 +157,8 @@ namespace UnityEngine
 
     public static class Mathf
     {
+        public const float Rad2Deg = 57.29578f;
+
         public static float Atan2(float y, float x)
         {
             return (float)Math.Atan2(y, x);
