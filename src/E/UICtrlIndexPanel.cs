@@ -59,7 +59,7 @@ namespace E
                 return;
             }
             GUIFrontUIManager.Instance.CloseUI<UICtrlCommonTips>(false);
-            List<IndexChart> _indexChartInfolist = AppManager.Instance.ManageData.IndexChartList;
+            List<IndexChart> indexChartList = AppManager.Instance.ManageData.IndexChartList;
             string uri = "http://images.example/6.3youshitouyan2.jpg";
             _cachedView.texture.gameObject.SetActive(false);
             ResourceManager.Instance.RetrieveUIMaterial(uri, _cachedView.texture, () =>
@@ -67,60 +67,59 @@ namespace E
                 _cachedView.texture.gameObject.SetActive(true);
             }, null, false);
             // The chart draws seven days; with fewer it is left as it was.
-            if(_indexChartInfolist.Count < 7)
+            if(indexChartList.Count < 7)
                 return;
             //每天的总值
-            List<int> _dayCount = new List<int>();
-            for(int i = 0;i < _indexChartInfolist.Count;i ++)
+            List<int> dayCounts = new List<int>();
+            for(int i = 0;i < indexChartList.Count;i ++)
             {
-                _dayCount.Add(_indexChartInfolist[i].count);
+                dayCounts.Add(indexChartList[i].count);
             }
             //排列
-            _dayCount.Sort();
+            dayCounts.Sort();
             // The axis top is the largest count rounded up to a multiple of 5, e.g. 23 becomes 25
             // with labels 6, 12, 18, 25.
-            int _max = _dayCount[_dayCount.Count - 1];
-            if(_max % 5 != 0)
+            int max = dayCounts[dayCounts.Count - 1];
+            if(max % 5 != 0)
             {
-                _max += 5 - _max % 5;
+                max += 5 - max % 5;
             }
             for(int i = 0;i < 4;i ++)
             {
-                _cachedView.averageVale[i].text = (_max*(i + 1)/4).ToString();
+                _cachedView.averageVale[i].text = (max*(i + 1)/4).ToString();
             }
-            float Posi = 0;
             // Scale maps the axis top to a height of 280; a zero top uses 1 to avoid dividing by
             // zero.
-            Posi = _max / 280f;
-            if(Posi == 0)
+            float scale = max / 280f;
+            if(scale == 0)
             {
-                Posi = 1;
+                scale = 1;
             }
             
             // Draws six segments between seven points, so at least seven entries are required.
             for(int i = 0;i < 6;i ++)
             {
-                _cachedView.times[i].text = _indexChartInfolist[i].time;
-                _cachedView.showValue[i].text = _indexChartInfolist[i].count.ToString();
+                _cachedView.times[i].text = indexChartList[i].time;
+                _cachedView.showValue[i].text = indexChartList[i].count.ToString();
                 //坐标点
-                _cachedView.pionts[i].localPosition = new Vector3(_cachedView.pionts[i].localPosition.x, _indexChartInfolist[i].count/Posi,0);
+                _cachedView.pionts[i].localPosition = new Vector3(_cachedView.pionts[i].localPosition.x, indexChartList[i].count/scale,0);
                 //线
-                _cachedView.lines[i].transform.localPosition = new Vector3(_cachedView.lines[i].transform.localPosition.x, _indexChartInfolist[i].count/Posi,0);
+                _cachedView.lines[i].transform.localPosition = new Vector3(_cachedView.lines[i].transform.localPosition.x, indexChartList[i].count/scale,0);
                 float width = 80f;
                 // Each line segment spans 80 units across; its angle comes from the height
                 // difference to the next point, e.g. a rise of 80 gives 45 degrees and length 114.
-                float height = (_indexChartInfolist[i].count/Posi) - (_indexChartInfolist[i + 1].count/Posi);
-                float tan = Mathf.Atan2(height, width) * Mathf.Rad2Deg;
+                float height = (indexChartList[i].count/scale) - (indexChartList[i + 1].count/scale);
+                float angle = Mathf.Atan2(height, width) * Mathf.Rad2Deg;
                 float hypotenuse = Mathf.Sqrt(Mathf.Pow(height,2f) + Mathf.Pow(width,2f)) + 1;
                 if (hypotenuse < 0f)
                     hypotenuse = 0f;
                 _cachedView.lines[i].width = Mathf.RoundToInt(hypotenuse);
-                _cachedView.lines[i].transform.localEulerAngles = new Vector3(0f, 0f, -tan);
+                _cachedView.lines[i].transform.localEulerAngles = new Vector3(0f, 0f, -angle);
             }
             // The seventh point has no segment after it.
-            _cachedView.showValue[6].text = _indexChartInfolist[6].count.ToString();
+            _cachedView.showValue[6].text = indexChartList[6].count.ToString();
             //坐标点
-            _cachedView.pionts[6].localPosition = new Vector3(_cachedView.pionts[6].localPosition.x, _indexChartInfolist[6].count/Posi,0);
+            _cachedView.pionts[6].localPosition = new Vector3(_cachedView.pionts[6].localPosition.x, indexChartList[6].count/scale,0);
         }
         
         public void OnClickMyActivity()
