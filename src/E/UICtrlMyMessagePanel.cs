@@ -72,28 +72,28 @@ namespace E
             // Hides the pull indicator once a page has arrived.
             _cachedView.ScrollView.DragToRefresh.gameObject.SetActive(false);
             itemlist = AppManager.Instance.MessageData.MyMessageList;
-            int _index = 0;
+            int index = 0;
             _myMessagePool.SetActive(false);
             // Rebinding resumes from the message shown in the first pooled row so scrolling
             // position survives a reload.
             if(_myMessagePool.Count > 0 && _myMessagePool.GetItem(0).Data != null)
             {
-                foreach(IMessageInfo _alogTradeDetail in itemlist)
+                foreach(IMessageInfo message in itemlist)
                 {
-                    if(_alogTradeDetail.mid == _myMessagePool.GetItem(0).Data.mid)
+                    if(message.mid == _myMessagePool.GetItem(0).Data.mid)
                     {
-                        _index = itemlist.IndexOf(_alogTradeDetail);
+                        index = itemlist.IndexOf(message);
                         break;
                     }
                 }
             }
             if(AppManager.Instance.MessageData.IsInSetUp)
             {
-                _index = 0;
+                index = 0;
                 pos = Vector3.zero;
             }
             // Fills at most 15 rows; rows beyond the pool size are created and added to the pool.
-            for(int i = 0;_index < itemlist.Count && i < 15;i ++,_index ++ )
+            for(int i = 0;index < itemlist.Count && i < 15;i ++,index ++ )
             {
                 if(i < _myMessagePool.Count)
                 {
@@ -101,34 +101,33 @@ namespace E
                     // top.
                     if(AppManager.Instance.MessageData.IsInSetUp)
                     {
-                        UICtrlMyMessageList _messageList = _myMessagePool.GetItem(i);
-                        _messageList.Data = itemlist[i];
-                        _messageList.UITrans.localPosition = pos;
-                        pos += Vector3.down * _messageList.Height;
+                        UICtrlMyMessageList item = _myMessagePool.GetItem(i);
+                        item.Data = itemlist[i];
+                        item.UITrans.localPosition = pos;
+                        pos += Vector3.down * item.Height;
                     }
                     else
                     {
-                        UICtrlMyMessageList _messageList = _myMessagePool.GetItem(i);
-                        bool _flag = _messageList.Data == null;
-                        _messageList.Data = itemlist[_index];
+                        UICtrlMyMessageList item = _myMessagePool.GetItem(i);
+                        bool wasBlank = item.Data == null;
+                        item.Data = itemlist[index];
                         // Only rows that were blank get a new position; rows already showing data
                         // keep theirs.
-                        if(_flag)
+                        if(wasBlank)
                         {
-                            _messageList.UITrans.localPosition = pos;
-                            pos += Vector3.down * _messageList.Height;
+                            item.UITrans.localPosition = pos;
+                            pos += Vector3.down * item.Height;
                         }
-                        _messageList.Visible = true;
+                        item.Visible = true;
                     }
                 }
                 else
                 {
-                    UICtrlMyMessageList _messageList = new UICtrlMyMessageList();
-                    _messageList.Init(_cachedView.ItemRoot, pos);
-                    IMessageInfo _softListInfo = itemlist[_index];
-                    _messageList.Data = _softListInfo;
-                    pos += Vector3.down * _messageList.Height;
-                    _myMessagePool.Add(_messageList);
+                    UICtrlMyMessageList item = new UICtrlMyMessageList();
+                    item.Init(_cachedView.ItemRoot, pos);
+                    item.Data = itemlist[index];
+                    pos += Vector3.down * item.Height;
+                    _myMessagePool.Add(item);
                 }
             }
             UpdateHasMore();
@@ -147,13 +146,13 @@ namespace E
             // is read below (reading a row shows it, even a blank one left from a longer list).
             if(_myMessagePool.Count < 2 || itemlist.Count < 2)
                 return;
-            float _posY = _cachedView.ScrollView.transform.localPosition.y + _myMessagePool.GetItem(0).UITrans.localPosition.y;
-            if(_posY > 1000)
+            float posY = _cachedView.ScrollView.transform.localPosition.y + _myMessagePool.GetItem(0).UITrans.localPosition.y;
+            if(posY > 1000)
             {
                 MoveDown();
             }
-            _posY = _cachedView.ScrollView.transform.localPosition.y + _myMessagePool.GetItem(1).UITrans.localPosition.y + 500;
-            if(_posY < 0)
+            posY = _cachedView.ScrollView.transform.localPosition.y + _myMessagePool.GetItem(1).UITrans.localPosition.y + 500;
+            if(posY < 0)
             {
                 if(AppManager.Instance.MessageData.IsInSetUp)
                     return;
@@ -176,21 +175,21 @@ namespace E
             {
                 return;
             }
-            UICtrlMyMessageList _bottomTradeItem = _myMessagePool.GetItem(_myMessagePool.Count - 1);  
-            UICtrlMyMessageList _topTradeItem = _myMessagePool.GetItem(0);  
+            UICtrlMyMessageList bottomItem = _myMessagePool.GetItem(_myMessagePool.Count - 1);  
+            UICtrlMyMessageList topItem = _myMessagePool.GetItem(0);  
             // Stops when the top row already shows the first message.
-            if(itemlist.IndexOf(_topTradeItem.Data) == 0)
+            if(itemlist.IndexOf(topItem.Data) == 0)
             {
                 upState = false;
                 return;
             }
             // The bottom row becomes the top row, placed one row height above the old top and
             // bound to the preceding message.
-            _myMessagePool.Remove(_bottomTradeItem);
-            _myMessagePool.Insert(0,_bottomTradeItem);
-            pos += Vector3.up * _bottomTradeItem.Height;
-            _bottomTradeItem.Data = itemlist[itemlist.IndexOf(_topTradeItem.Data) - 1];
-            _bottomTradeItem.UITrans.localPosition = new Vector3(0, _topTradeItem.UITrans.localPosition.y + _bottomTradeItem.Height);
+            _myMessagePool.Remove(bottomItem);
+            _myMessagePool.Insert(0,bottomItem);
+            pos += Vector3.up * bottomItem.Height;
+            bottomItem.Data = itemlist[itemlist.IndexOf(topItem.Data) - 1];
+            bottomItem.UITrans.localPosition = new Vector3(0, topItem.UITrans.localPosition.y + bottomItem.Height);
             // Marks the scroll bounds for recalculation after rows moved.
             _cachedView.ScrollView.mCalculatedBounds = false;
             upState = false;
@@ -212,30 +211,30 @@ namespace E
             // without more pages leaves it set until a row moves up ("UpdateMoveDown") or
             // RefurbishPos clears it.
             downState = true;
-            UICtrlMyMessageList _topTradeItem = _myMessagePool.GetItem(0);  
-            UICtrlMyMessageList _bottomTradeItem = _myMessagePool.GetItem(_myMessagePool.Count - 1);
-            _bottomTradeItem.Data = (_myMessagePool.GetItem(_myMessagePool.Count - 1).Data);
+            UICtrlMyMessageList topItem = _myMessagePool.GetItem(0);  
+            UICtrlMyMessageList bottomItem = _myMessagePool.GetItem(_myMessagePool.Count - 1);
+            bottomItem.Data = (_myMessagePool.GetItem(_myMessagePool.Count - 1).Data);
             // At the last message, or on a blank bottom row, a blank row is appended only when
             // more pages exist.
-            if(itemlist.IndexOf(_bottomTradeItem.Data) == itemlist.Count - 1 || _bottomTradeItem.Data == null)
+            if(itemlist.IndexOf(bottomItem.Data) == itemlist.Count - 1 || bottomItem.Data == null)
             {
                 if(AppManager.Instance.MessageData.MyMessageMore)
                 {
-                    _myMessagePool.Remove(_topTradeItem);
-                    _myMessagePool.Add(_topTradeItem);
-                    _topTradeItem.Data = null;
-                    _topTradeItem.UITrans.localPosition = pos;
+                    _myMessagePool.Remove(topItem);
+                    _myMessagePool.Add(topItem);
+                    topItem.Data = null;
+                    topItem.UITrans.localPosition = pos;
                     _cachedView.ScrollView.mCalculatedBounds = false;
                     downState = false;
                 }
                 return;
             }
             // The top row moves below the bottom row and shows the following message.
-            _myMessagePool.Remove(_topTradeItem);
-            _myMessagePool.Add(_topTradeItem);
-            _topTradeItem.Data = itemlist[itemlist.IndexOf(_bottomTradeItem.Data) + 1];
-            _topTradeItem.UITrans.localPosition = pos;
-            pos += Vector3.down * _topTradeItem.Height;
+            _myMessagePool.Remove(topItem);
+            _myMessagePool.Add(topItem);
+            topItem.Data = itemlist[itemlist.IndexOf(bottomItem.Data) + 1];
+            topItem.UITrans.localPosition = pos;
+            pos += Vector3.down * topItem.Height;
             _cachedView.ScrollView.mCalculatedBounds = false;
             downState = false;
         }
@@ -256,8 +255,8 @@ namespace E
             _cachedView.ScrollView.ResetPosition();
             for(int i = 0; i < _myMessagePool.Count; ++ i)
             {
-                UICtrlMyMessageList _messageList = _myMessagePool.GetItem(i);
-                _messageList.Data = null;
+                UICtrlMyMessageList item = _myMessagePool.GetItem(i);
+                item.Data = null;
             }
             upState = false;
             downState = false;
