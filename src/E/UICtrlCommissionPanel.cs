@@ -11,7 +11,7 @@ namespace E
     public class UICtrlCommissionPanel : UICtrlViewRelateBase<UIViewCommissionPanel>
     {
 
-        UIItemPool<UICtrlItemCommission> _commissionItemPoll = new UIItemPool<UICtrlItemCommission>();
+        UIItemPool<UICtrlItemCommission> _commissionItemPool = new UIItemPool<UICtrlItemCommission>();
 
         public UICtrlCommissionPanel()
         {
@@ -118,23 +118,23 @@ namespace E
             _cachedView.UserMsg.text = "[5b5b5bff]"+ "有效交易共" + "[398deeff]" + AppManager.Instance.CommissiomData.Count 
                 + "[5b5b5bff]" + "笔"+"[5b5b5b00]" + "空" +"[5b5b5bff]" + "总佣金："+"[398deeff]" +AppManager.Instance.CommissiomData.AllMoney+"[5b5b5bff]" + "元";
 
-            System.Collections.Generic.List<ICommissionInfo> messageDatas = AppManager.Instance.CommissiomData.MyCommissionList;
+            System.Collections.Generic.List<ICommissionInfo> commissions = AppManager.Instance.CommissiomData.MyCommissionList;
             // Every pooled row is hidden first. Rows beyond the new list length therefore stay
             // hidden when the list gets shorter.
-            _commissionItemPoll.SetActive(false);
+            _commissionItemPool.SetActive(false);
 
             int i = 0;
             Vector3 pos = Vector3.zero;
-            for (; i < messageDatas.Count; i++)
+            for (; i < commissions.Count; i++)
             {
-                UICtrlItemCommission uictrlCommissionMaster = _commissionItemPoll.GetItem(i, _cachedView.ItemRoot, pos);
+                UICtrlItemCommission item = _commissionItemPool.GetItem(i, _cachedView.ItemRoot, pos);
                 // myId is overwritten with the 1-based display position. The third row shows 3,
                 // whatever it showed before.
-                messageDatas[i].myId = i + 1;
-                uictrlCommissionMaster.Data = messageDatas[i];
+                commissions[i].myId = i + 1;
+                item.Data = commissions[i];
                 // Rows stack downward by each row's Height. At 100 per row they sit at y = 0,
                 // -100, -200.
-                pos = pos + Vector3.down * uictrlCommissionMaster.Height;
+                pos = pos + Vector3.down * item.Height;
             }
             // Every page, the first and a reload too, tells whether there are more.
             UpdateHasMore();

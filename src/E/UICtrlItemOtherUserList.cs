@@ -56,11 +56,11 @@ namespace E
                 _cachedView.UserAccount.text = _data.userAccount;
                 _cachedView.UserName.text = _data.userName;
                 _cachedView.UserGrade.text = _data.userGrade;
-                List<IUserInfo> _OtherUser = AppManager.Instance.ManageData.MyOtherUserList;
+                List<IUserInfo> otherUsers = AppManager.Instance.ManageData.MyOtherUserList;
                 // Linear search; if the uid is not found, UserId keeps its previous text.
-                for (int i = 0; i < _OtherUser.Count; ++i)
+                for (int i = 0; i < otherUsers.Count; ++i)
                 {
-                    if (_OtherUser[i].uid == _data.uid)
+                    if (otherUsers[i].uid == _data.uid)
                     {
                         _cachedView.UserId.text = (i + 1).ToString();
                         break;

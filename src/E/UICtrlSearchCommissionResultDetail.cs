@@ -15,7 +15,7 @@ namespace E
 
         string[] list = new string[7];
 
-        UIItemPool<UICtrlItemCommission> _commissionUserItemPoll = new UIItemPool<UICtrlItemCommission>();
+        UIItemPool<UICtrlItemCommission> _commissionItemPool = new UIItemPool<UICtrlItemCommission>();
 
         public UICtrlSearchCommissionResultDetail()
         {
@@ -120,19 +120,19 @@ namespace E
             _cachedView.UserMsg.text = "[5b5b5bff]" + "有效交易共" + "[398deeff]" + AppManager.Instance.CommissiomData.Count
              + "[5b5b5bff]" + "笔" + "[5b5b5b00]" + "空" + "[5b5b5bff]" + "总佣金：" + "[398deeff]" + AppManager.Instance.CommissiomData.AllMoney + "[5b5b5bff]" + "元";
 
-            List<ICommissionInfo> messageDatas = AppManager.Instance.CommissiomData.MyCommissionList;
+            List<ICommissionInfo> commissions = AppManager.Instance.CommissiomData.MyCommissionList;
 
             int i = 0;
             // All pooled rows are hidden first, so a shorter result set leaves no stale rows
             // visible.
-            _commissionUserItemPoll.SetActive(false);
+            _commissionItemPool.SetActive(false);
             Vector3 pos = Vector3.zero;
-            for (; i < messageDatas.Count; i++)
+            for (; i < commissions.Count; i++)
             {
-                UICtrlItemCommission uictrlCommissionMaster = _commissionUserItemPoll.GetItem(i,_cachedView.ItemRoot,pos);
-                messageDatas[i].myId = i + 1;
-                uictrlCommissionMaster.Data = messageDatas[i];
-                pos = pos + Vector3.down * uictrlCommissionMaster.Height;
+                UICtrlItemCommission item = _commissionItemPool.GetItem(i,_cachedView.ItemRoot,pos);
+                commissions[i].myId = i + 1;
+                item.Data = commissions[i];
+                pos = pos + Vector3.down * item.Height;
             }
 
             // Load-more is re-enabled first, and UpdateHasMore then turns it off if the server

@@ -68,14 +68,14 @@ namespace E
             // spacers.
             _cachedView.MyUserNum.text = "[5b5b5bff]共有用户[398deeff]" + data.myUserNum + "[5b5b5bff]人[5b5b5b00]空[5b5b5bff]一级代理[398deeff]" + data.oneGradeNum + "[5b5b5b00]空[5b5b5bff]二级代理[398deeff]" + data.twoGradeNum + "[5b5b5bff]人";
             _cachedView.ScrollView.DragToRefresh.gameObject.SetActive(false);
-            List<IUserInfo> _OtherUser = AppManager.Instance.ManageData.MyOtherUserList;
-            Vector3 vec3 = new Vector3();
+            List<IUserInfo> otherUsers = AppManager.Instance.ManageData.MyOtherUserList;
+            Vector3 pos = new Vector3();
             _otherUserItemPool.SetActive(false);
-            for (int i = 0; i < _OtherUser.Count; ++i)
+            for (int i = 0; i < otherUsers.Count; ++i)
             {
-                UICtrlItemOtherUserList _OtherUserItem = _otherUserItemPool.GetItem(i, _cachedView.ItemRoot, vec3);
-                _OtherUserItem.Data = _OtherUser[i];
-                vec3 = vec3 + Vector3.down * _OtherUserItem.Height;
+                UICtrlItemOtherUserList item = _otherUserItemPool.GetItem(i, _cachedView.ItemRoot, pos);
+                item.Data = otherUsers[i];
+                pos = pos + Vector3.down * item.Height;
             }
             UpdateHasMore();
         }
