@@ -59,14 +59,14 @@ namespace E
         /// </summary>
         public void SendHttpRequest(BaseHttpRequest request)
         {
-            string way="?uid=" + SystemInfo.deviceUniqueIdentifier +"&phonetype=1";
-            string body = request.Encode() == string.Empty ? way : way + "&" + request.Encode();
+            string prefix="?uid=" + SystemInfo.deviceUniqueIdentifier +"&phonetype=1";
+            string body = request.Encode() == string.Empty ? prefix : prefix + "&" + request.Encode();
             // If the text contains a second '?', the split gives more than two parts and no field
             // is added.
-            string[] itmes = body.Split(new char[] { '?' });
-            if (itmes.Length == 2)
+            string[] items = body.Split(new char[] { '?' });
+            if (items.Length == 2)
             {
-                string[] keyAndValue = itmes[1].Split(new char[] { '&' });
+                string[] keyAndValue = items[1].Split(new char[] { '&' });
                 int count = keyAndValue.Length;
                 for (int i = 0; i < count; i++)
                 {

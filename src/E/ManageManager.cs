@@ -146,11 +146,11 @@ namespace E
         {
             // When the manager is not in the Normal state, the sub panel opens with its animation
             // skipped.
-            bool a = !(_currentUIState == EUIState.Normal);
+            bool ignoreAnim = !(_currentUIState == EUIState.Normal);
             switch (panel)
             {
                 case IManagerPanel.OtherMyUser:
-                    _curOpenPanel = GUIManager.Instance.OpenUI<UICtrlOtherUserPanel>(null, a);
+                    _curOpenPanel = GUIManager.Instance.OpenUI<UICtrlOtherUserPanel>(null, ignoreAnim);
                     break;
             }
         }

@@ -34,7 +34,7 @@ namespace E
             UITexture uiTexture, 
             Action loadComplete = null, 
             Action loadFailed = null,
-            bool maikeTexturePerfect = false)
+            bool makeTexturePerfect = false)
         {
             // Hidden until loaded. Stays at alpha 0 on failure or while the load is pending.
             uiTexture.alpha = 0f;
@@ -54,7 +54,7 @@ namespace E
                         if (uiTexture != null)
                         {
                             uiTexture.mainTexture = texture;
-                            if (maikeTexturePerfect)
+                            if (makeTexturePerfect)
                             {
                                 uiTexture.MakePixelPerfect();
                             }

@@ -120,33 +120,33 @@ namespace E
         /// </summary>
         public int UserGrade(string str)
         {
-            int way;
+            int code;
             switch (str)
             {
 
                 case "全部":
 
-                    way = 5;
+                    code = 5;
                     break;
                 case "普通用户":
 
-                    way = 0;
+                    code = 0;
                     break;
                 case "二级代理":
 
-                    way = 1;
+                    code = 1;
                     break;
                 case "一级代理":
-                    way = 2;
+                    code = 2;
                     break;
                 case "金牌代理":
-                    way = 3;
+                    code = 3;
                     break;
                 default:
-                    way = 5;
+                    code = 5;
                     break;
             }
-            return way;
+            return code;
         }
 
 
@@ -155,23 +155,23 @@ namespace E
         /// </summary>
         public int ShowType(string str)
         {
-            int way;
+            int code;
             switch (str)
             {
 
                 case "交易汇总":
 
-                    way = 0;
+                    code = 0;
                     break;
                 case "交易明细":
 
-                    way = 1;
+                    code = 1;
                     break;
                 default:
-                    way = 0;
+                    code = 0;
                     break;
             }
-            return way;
+            return code;
         }
 
         public void OnReturnClickHandler()
