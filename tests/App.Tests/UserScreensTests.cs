@@ -9,7 +9,7 @@ using Xunit;
 namespace App.Tests
 {
     /// <summary>
-    /// Jobs 2-9: sign-in, tips, the home dashboard, the tab bar, the user list, search, calendar
+    /// Sign-in, tips, the home dashboard, the tab bar, the user list, search, calendar
     /// and details, driven through the player against AppRun.Data (users 3.. of the agent).
     /// </summary>
     public class UserScreensTests
